@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component on the tile prefab.
+/// </summary>
+public class TiledMono : MonoBehaviour
+{
+}
