@@ -1,4 +1,3 @@
-using CoreGame;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using SelneRo;
 
 /// <summary>
 /// 方块管理器

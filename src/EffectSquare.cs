@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Framework.AudioSys;
 
 /// <summary>
 /// Special block effect: marks itself and up to CrushInfo random ordinary blocks for destruction,

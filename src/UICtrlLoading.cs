@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Logic.Core;
 
 /// <summary>
 /// Loading screen whose bar eases toward 0.98 each frame until the host ends loading; the host

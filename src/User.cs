@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using illusion;
 
 /// <summary>
 /// Singleton that mirrors a few PlayerPrefs int keys in memory and stores the latest JSON payload
