@@ -295,9 +295,17 @@ namespace UnityEngine
                     return child.transform;
                 }
                 Component component = child.AddComponent(type);
-                if (component is SpriteRenderer renderer && sprites[name] != null)
+                if (sprites[name] != null)
                 {
-                    renderer.sprite = new Sprite { name = (string)sprites[name] };
+                    Sprite sprite = new Sprite { name = (string)sprites[name] };
+                    if (component is SpriteRenderer renderer)
+                    {
+                        renderer.sprite = sprite;
+                    }
+                    else if (component is UI.Image image)
+                    {
+                        image.sprite = sprite;
+                    }
                 }
                 Fill(component, child, "", sizes, sprites);
                 return component;

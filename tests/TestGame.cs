@@ -1,0 +1,99 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the example does, each time in a fresh process state: every static field of
+/// the game, the stand-in and the example goes back to its first value.
+/// </summary>
+public static class TestGame
+{
+    public const string SOUND = "send OnGetSoundConfigEvent {\"game_sound_status\": true, \"multi_sound_switch\": true, \"font_type\": 1}";
+    public const string STATUS = "send OnGetGameStatusSuccessEvent {\"color_count_type\": 3}";
+
+    private static List<KeyValuePair<FieldInfo, object>> s_Initial;
+
+    public static void Start(int seed = 7, string status = STATUS, bool keepPrefs = false)
+    {
+        Reset(keepPrefs);
+        Host.Start(seed);
+        Host.Run(SOUND);
+        if (status != null)
+        {
+            Host.Run(status);
+            Host.Run("wait 3");
+        }
+    }
+
+    public static void Run(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            Host.Run(line);
+        }
+    }
+
+    /// <summary>
+    /// Taps the centre of a board tile.
+    /// </summary>
+    public static void Tap(int row, int col)
+    {
+        Host.Run("touch " + (72 + 104 * col) + " " + (1272 - 104 * row));
+    }
+
+    public static List<string> Calls { get { return AndroidJavaClass.Calls; } }
+
+    public static int Pieces { get { return LevelManager.Instance.Map.GetLastBlockerNum(); } }
+
+    public static void Reset(bool keepPrefs)
+    {
+        if (!keepPrefs)
+        {
+            File.Delete("PlayerPrefs.json");
+        }
+        if (s_Initial == null)
+        {
+            s_Initial = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (FieldInfo field in StaticFields())
+            {
+                object value = field.GetValue(null);
+                object saved = value is IDictionary dict ? dict.Keys.Cast<object>().Select(k => new DictionaryEntry(k, dict[k])).ToList()
+                    : value is IList list && !(value is System.Array) ? list.Cast<object>().ToList() : value;
+                s_Initial.Add(new KeyValuePair<FieldInfo, object>(field, saved));
+            }
+            return;
+        }
+        foreach (KeyValuePair<FieldInfo, object> pair in s_Initial)
+        {
+            object value = pair.Key.GetValue(null);
+            if (value is IDictionary dict && pair.Value is List<DictionaryEntry> entries)
+            {
+                dict.Clear();
+                entries.ForEach(e => dict[e.Key] = e.Value);
+            }
+            else if (value is IList list && pair.Value is List<object> items)
+            {
+                list.Clear();
+                items.ForEach(i => list.Add(i));
+            }
+            else if (!pair.Key.IsInitOnly)
+            {
+                pair.Key.SetValue(null, pair.Value);
+            }
+        }
+    }
+
+    private static IEnumerable<FieldInfo> StaticFields()
+    {
+        Assembly[] assemblies = { typeof(Launch).Assembly, typeof(Engine).Assembly, typeof(Host).Assembly };
+        return assemblies.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral);
+    }
+}
