@@ -18,10 +18,16 @@ public static class TestGame
     public const string STATUS = "send OnGetGameStatusSuccessEvent {\"color_count_type\": 3}";
 
     private static List<KeyValuePair<FieldInfo, object>> s_Initial;
+    private static Dictionary<string, object> s_Answers = new Dictionary<string, object>();
 
     public static void Start(int seed = 7, string status = STATUS, bool keepPrefs = false)
     {
         Reset(keepPrefs);
+        foreach (KeyValuePair<string, object> answer in s_Answers)
+        {
+            AndroidJavaClass.Answers[answer.Key] = Newtonsoft.Json.Linq.JToken.FromObject(answer.Value);
+        }
+        s_Answers.Clear();
         Host.Start(seed);
         Host.Run(SOUND);
         if (status != null)
@@ -45,6 +51,58 @@ public static class TestGame
     public static void Tap(int row, int col)
     {
         Host.Run("touch " + (72 + 104 * col) + " " + (1272 - 104 * row));
+    }
+
+    /// <summary>
+    /// Sets what the host answers to a getter from the next start on.
+    /// </summary>
+    public static void Answer(string method, object value)
+    {
+        s_Answers[method] = value;
+    }
+
+    /// <summary>
+    /// The first tile of a group of base pieces of at least minSize and the group's size, by the game's own
+    /// flood fill; null when the board has none.
+    /// </summary>
+    public static Tiled FindGroup(out int size, bool fromBottom = false, int minSize = 2)
+    {
+        IEnumerable<Tiled> tileds = LevelManager.Instance.Map.TiledArray;
+        foreach (Tiled tiled in fromBottom ? tileds.Reverse() : tileds)
+        {
+            if (tiled.Blocker != null && tiled.Blocker.IsBaseBlocker())
+            {
+                List<Tiled> group = new List<Tiled>();
+                LevelManager.Instance.CheckSameTiled(tiled, group, new List<int>());
+                if (group.Count >= minSize)
+                {
+                    size = group.Count;
+                    return tiled;
+                }
+            }
+        }
+        size = 0;
+        return null;
+    }
+
+    public static Tiled FindPiece(int id)
+    {
+        return LevelManager.Instance.Map.TiledArray.FirstOrDefault(t => t.Blocker != null && t.Blocker.ID == id);
+    }
+
+    /// <summary>
+    /// Taps groups until the level ends.
+    /// </summary>
+    public static void PlayToEnd()
+    {
+        for (int i = 0; i < 100 && LevelManager.Instance.PlayState == ENPlayState.enPlay; i++)
+        {
+            int size;
+            Tiled tiled = FindGroup(out size) ?? LevelManager.Instance.Map.TiledArray.FirstOrDefault(t => t.Blocker != null && t.Blocker.IsEffectBlocker());
+            Assert.NotNull(tiled);
+            Tap(tiled.Row, tiled.Col);
+            Run("wait 2");
+        }
     }
 
     public static List<string> Calls { get { return AndroidJavaClass.Calls; } }

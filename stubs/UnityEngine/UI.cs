@@ -61,7 +61,7 @@ namespace UnityEngine.UI
                 return null;
             }
             string fill = fillAmount < 1f ? string.Format(CultureInfo.InvariantCulture, " fill {0:0.00}", fillAmount) : "";
-            return "image " + (sprite == null ? "" : sprite.name) + fill;
+            return "image" + (sprite == null ? "" : " " + sprite.name) + fill;
         }
     }
 
