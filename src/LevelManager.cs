@@ -458,6 +458,7 @@ public class LevelManager
             catch (Exception e)
             {
                 //Android数据解析有误
+                m_starScoreList.Clear();
                 m_starScoreList.Add(1000);
                 m_starScoreList.Add(2000);
                 m_starScoreList.Add(3000);

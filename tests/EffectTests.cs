@@ -102,9 +102,7 @@ public class EffectTests
     public void TheHostsSameColourClearFiresOncePerThreshold()
     {
         TestGame.Answer("getEffectOptimizeInfo", new { props_same_color_clear_switch = true, props_same_color_appear_time = new[] { 99, 10 } });
-        TestGame.Answer("hasBombEffect", false);
-        TestGame.Answer("hasSameColorProp", false);
-        TestGame.Answer("hasMissileProp", false);
+        TestGame.NoEffects();
         TestGame.Start();
         int size;
         Tiled tiled = TestGame.FindGroup(out size);
@@ -119,5 +117,11 @@ public class EffectTests
         Assert.Equal(new List<int> { 99 }, LevelManager.Instance.BomberFly);
         Assert.Equal(pieces - least.Count, TestGame.Pieces);
         Assert.Equal(score + 5 * least.Count * least.Count, LevelManager.Instance.CurLevelCore);
+        pieces = TestGame.Pieces;
+        tiled = TestGame.FindGroup(out size);
+        TestGame.Tap(tiled.Row, tiled.Col);
+        TestGame.Run("wait 2");
+        Assert.Equal(pieces - size, TestGame.Pieces);
+        Assert.Equal(new List<int> { 99 }, LevelManager.Instance.BomberFly);
     }
 }

@@ -5,17 +5,10 @@ using Xunit;
 
 public class TapTests
 {
-    private static void NoEffects()
-    {
-        TestGame.Answer("hasBombEffect", false);
-        TestGame.Answer("hasSameColorProp", false);
-        TestGame.Answer("hasMissileProp", false);
-    }
-
     [Fact]
     public void TappingAGroupClearsItScoresFiveTimesNPerPieceAndShowsTheClickFeedback()
     {
-        NoEffects();
+        TestGame.NoEffects();
         TestGame.Start();
         int size;
         Tiled tiled = TestGame.FindGroup(out size, minSize: 5);
@@ -33,7 +26,7 @@ public class TapTests
     [Fact]
     public void ASinglePieceAnEmptyCellTheBannerAndMovingPiecesIgnoreTaps()
     {
-        NoEffects();
+        TestGame.NoEffects();
         TestGame.Start(status: null);
         TestGame.Run(TestGame.STATUS, "wait 0.9");
         int size;

@@ -62,6 +62,16 @@ public static class TestGame
     }
 
     /// <summary>
+    /// The host switches every effect piece off from the next start on.
+    /// </summary>
+    public static void NoEffects()
+    {
+        Answer("hasBombEffect", false);
+        Answer("hasSameColorProp", false);
+        Answer("hasMissileProp", false);
+    }
+
+    /// <summary>
     /// The first tile of a group of base pieces of at least minSize and the group's size, by the game's own
     /// flood fill; null when the board has none.
     /// </summary>
@@ -85,13 +95,44 @@ public static class TestGame
         return null;
     }
 
+    /// <summary>
+    /// Lays the board out through the game's own tiles: one string a row, '.' an empty cell,
+    /// '1'-'5' a colour, 'A', 'S' and 'Q' the area, same-colour and square pieces.
+    /// </summary>
+    public static void SetBoard(params string[] rows)
+    {
+        for (int row = 0; row < TiledMap.ROWS; row++)
+        {
+            for (int col = 0; col < TiledMap.COLS; col++)
+            {
+                Tiled tiled = LevelManager.Instance.Map.GetTiled(row, col);
+                tiled.Blocker?.OnDestroyObj();
+                char c = row < rows.Length ? rows[row][col] : '.';
+                if (c != '.')
+                {
+                    tiled.InitData(c == 'A' ? 101 : c == 'S' ? 102 : c == 'Q' ? 103 : c - '0');
+                    tiled.CreateBlocker(-1);
+                }
+            }
+        }
+    }
+
+    public static string Board()
+    {
+        return string.Join("\n", Enumerable.Range(0, TiledMap.ROWS).Select(row => new string(Enumerable.Range(0, TiledMap.COLS).Select(col =>
+        {
+            Blocker blocker = LevelManager.Instance.Map.GetTiled(row, col).Blocker;
+            return blocker == null ? '.' : blocker.ID == 101 ? 'A' : blocker.ID == 102 ? 'S' : blocker.ID == 103 ? 'Q' : (char)('0' + blocker.ID);
+        }).ToArray())));
+    }
+
     public static Tiled FindPiece(int id)
     {
         return LevelManager.Instance.Map.TiledArray.FirstOrDefault(t => t.Blocker != null && t.Blocker.ID == id);
     }
 
     /// <summary>
-    /// Taps groups until the level ends.
+    /// Taps groups until the level ends, and returns as its last pieces start to clear.
     /// </summary>
     public static void PlayToEnd()
     {
@@ -101,8 +142,12 @@ public static class TestGame
             Tiled tiled = FindGroup(out size) ?? LevelManager.Instance.Map.TiledArray.FirstOrDefault(t => t.Blocker != null && t.Blocker.IsEffectBlocker());
             Assert.NotNull(tiled);
             Tap(tiled.Row, tiled.Col);
-            Run("wait 2");
+            while (!FSManager.Instance.IsFinish() && LevelManager.Instance.PlayState == ENPlayState.enPlay)
+            {
+                Run("wait 0.05");
+            }
         }
+        Assert.Equal(ENPlayState.enEnd, LevelManager.Instance.PlayState);
     }
 
     public static List<string> Calls { get { return AndroidJavaClass.Calls; } }
