@@ -107,7 +107,7 @@ public static class TestGame
             {
                 Tiled tiled = LevelManager.Instance.Map.GetTiled(row, col);
                 tiled.Blocker?.OnDestroyObj();
-                char c = row < rows.Length ? rows[row][col] : '.';
+                char c = row < rows.Length ? rows[row].PadRight(TiledMap.COLS, '.')[col] : '.';
                 if (c != '.')
                 {
                     tiled.InitData(c == 'A' ? 101 : c == 'S' ? 102 : c == 'Q' ? 103 : c - '0');
