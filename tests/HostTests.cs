@@ -111,12 +111,13 @@ public class HostTests
 
     private static void Listen(string evt, Type type, List<object> got)
     {
-        MethodInfo add = typeof(EventDispatcher).GetMethods().First(m => m.Name == "AddListener" && m.GetGenericArguments().Length == 1).MakeGenericMethod(type);
-        Type action = typeof(Action<>).MakeGenericType(type);
-        MethodInfo record = typeof(List<object>).GetMethod("Add");
-        var arg = System.Linq.Expressions.Expression.Parameter(type);
-        Delegate cb = System.Linq.Expressions.Expression.Lambda(action, System.Linq.Expressions.Expression.Call(System.Linq.Expressions.Expression.Constant(got), record, System.Linq.Expressions.Expression.Convert(arg, typeof(object))), arg).Compile();
-        add.Invoke(null, new object[] { evt, cb });
+        typeof(HostTests).GetMethod(nameof(Listen), BindingFlags.NonPublic | BindingFlags.Static, new[] { typeof(string), typeof(List<object>) })
+            .MakeGenericMethod(type).Invoke(null, new object[] { evt, got });
+    }
+
+    private static void Listen<T>(string evt, List<object> got)
+    {
+        EventDispatcher.AddListener<T>(evt, value => got.Add(value));
     }
 
     [Fact]
