@@ -42,7 +42,7 @@ public class EffectTests
         Assert.Contains("EffectGuideTitle text \"New piece\"", Engine.ScreenDump());
         TestGame.Run("touch 540 1700");
         Assert.Equal(ENGuideType.enEffect, User.Instance.GuideType);
-        TestGame.Run("wait 1", "touch 540 1700", "wait 1.1");
+        TestGame.Run("wait 1.1", "touch 540 1700", "wait 1.1");
         Assert.Equal(ENGuideType.enNone, User.Instance.GuideType);
         Assert.DoesNotContain("EffectGuideTitle", Engine.ScreenDump());
         Assert.Equal(1, User.Instance.GetShowEffectGuide(ENBlockerType.enArea));

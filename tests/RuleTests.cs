@@ -114,6 +114,14 @@ public class RuleTests
         TestGame.Tap(0, 0);
         TestGame.Run("wait 2");
         Assert.Equal(string.Join("\n", fallen.Select(r => r.Substring(1) + ".")), TestGame.Board());
+
+        // A group that leaves a square piece and holes in one column: every piece above a hole falls on.
+        TestGame.Start();
+        TestGame.SetBoard(EMPTY.Take(3).Concat(new[] { "2222", "3211", "2321", "3222", "3323", "1221", "1233" }).ToArray());
+        TestGame.Tap(5, 2);
+        TestGame.Run("wait 2");
+        // No piece stands over an empty tile: the tile below is 11 characters on, past the line break.
+        Assert.DoesNotMatch(@"(?s)[^.\n].{10}\.", TestGame.Board());
     }
 
     [Fact]

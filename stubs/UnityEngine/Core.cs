@@ -164,7 +164,8 @@ namespace UnityEngine
         internal static bool s_InFixed;
 
         public static float time { get; internal set; }
-        public static float fixedDeltaTime { get { return 0.02f; } }
+        // One fixed step a frame at 60 frames a second, as the game's falling speed and timers assume.
+        public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 
         /// <summary>
         /// The frame's time, and the fixed step inside FixedUpdate.
