@@ -34,16 +34,16 @@ public class MatchTipsManager
     public void Start()
     {
         Stop();
-        m_IsStart = true;
-        m_Timer = 0f;
     }
 
     /// <summary>
-    /// Puts the hinted pieces back to their idle look.
+    /// Puts the hinted pieces back to their idle look and starts the idle count again, so a tap
+    /// that clears nothing brings the tip back after the wait.
     /// </summary>
     public void Stop()
     {
-        m_IsStart = false;
+        m_IsStart = true;
+        m_Timer = 0f;
         for (int i = 0; i < m_TipsTileds.Count; i++)
         {
             Blocker blocker = m_TipsTileds[i].Blocker;

@@ -20,6 +20,18 @@ public class GuideTests
         Assert.Single(TestGame.Calls, "noTouchActionLittleSecond()");
         TestGame.Run("wait 0.6");
         Assert.Equal(2, TestGame.Calls.Count(c => c == "noTouchActionLittleSecond()"));
+
+        // A tap on a single piece clears nothing; the tip comes back after the wait.
+        Tiled single = LevelManager.Instance.Map.TiledArray.First(t =>
+        {
+            List<Tiled> group = new List<Tiled>();
+            LevelManager.Instance.CheckSameTiled(t, group, new List<int>());
+            return group.Count == 1;
+        });
+        TestGame.Tap(single.Row, single.Col);
+        Assert.Equal(100, TestGame.Pieces);
+        TestGame.Run("wait 3.1");
+        Assert.Contains("playing Anim_Select", Engine.ScreenDump());
     }
 
     [Fact]
