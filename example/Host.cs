@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The host's part: builds the Main scene as Unity loads it and plays the phone and the Android
@@ -43,7 +44,8 @@ public static class Host
     }
 
     /// <summary>
-    /// wait &lt;seconds&gt; | touch &lt;x&gt; &lt;y&gt; | send &lt;Method&gt; [payload] | screen; '#' starts a comment.
+    /// wait &lt;seconds&gt; | touch &lt;x&gt; &lt;y&gt; | click &lt;object path&gt; | send &lt;Method&gt; [payload] | screen;
+    /// '#' starts a comment.
     /// </summary>
     public static void Run(string line)
     {
@@ -62,6 +64,9 @@ public static class Host
                 Input.Tap(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
                 Engine.Frame();
                 break;
+            case "click":
+                Click(parts[1]);
+                break;
             case "send":
                 s_Launch.SendMessage(parts[1], parts.Length > 2 ? parts[2] : "");
                 break;
@@ -74,5 +79,23 @@ public static class Host
                 Console.WriteLine("unknown command: " + line);
                 break;
         }
+    }
+
+    /// <summary>
+    /// Taps the active button at a path as the screen dump names objects, the way Unity's event
+    /// system delivers a tap: its onClick runs.
+    /// </summary>
+    private static void Click(string path)
+    {
+        string[] names = path.Split('/', 2);
+        GameObject root = GameObject.Find(names[0]);
+        Transform target = names.Length < 2 ? root?.transform : root?.transform.Find(names[1]);
+        Button button = target?.gameObject.GetComponent<Button>();
+        if (button == null || !button.enabled || !button.interactable || !button.gameObject.activeInHierarchy)
+        {
+            Console.WriteLine("no active button at " + path);
+            return;
+        }
+        button.onClick.Invoke();
     }
 }

@@ -16,6 +16,9 @@ public class StartTests
         Assert.Contains("State1_Tip_txt text \"Loading, please wait\"", screen);
         float fill = float.Parse(screen.Split("Progress image fill ")[1].Substring(0, 4), System.Globalization.CultureInfo.InvariantCulture);
         Assert.InRange(fill, 0.5f, 0.98f);
+
+        TestGame.Run("click Launch/UIRoot/UICtrlLoading(Clone)/RightAgeBtn");
+        Assert.Equal("onClickRightAgeIcon()", TestGame.Calls.Last());
     }
 
     [Fact]
