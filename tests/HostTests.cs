@@ -34,6 +34,33 @@ public class HostTests
     }
 
     [Fact]
+    public void TheMainPanelsCallsSetWhereCoinsFlyGiveTheBoardsUIPointsAndStopEachLoopSoundOnce()
+    {
+        TestGame.Start();
+        LevelManager.Instance.OnReceiveSliderRectPos(Vector3.zero, new Vector3(0, -2, 0), new Vector3(3, 6, 0), Vector3.zero, Vector3.zero, Vector3.zero, new Vector3(1, 0, 0));
+        TestGame.Run("send OnShowCollectAnimEvent {\"type\": 1, \"totalCoin\": 5}", "wait 0.5");
+        Assert.Contains("FlyCoin(Clone)/Icon sprite fly_coin at (1.50, 2.00)", Engine.ScreenDump());
+
+        RectTransform root = (RectTransform)GameObject.Find("UIRoot").transform;
+        Assert.Equal(new Vector3(1, 4.68f, 0), LevelManager.Instance.Map.GetMapTopUIPos());
+        Assert.Equal("(-468.00, 384.80, 0.00)", LevelManager.Instance.Map.GetTiledTopUIPos(root).ToString());
+        Assert.Equal("(-364.00, 280.80, 0.00)", LevelManager.Instance.Map.GetTiledUIPos(root, 11).ToString());
+        Assert.Equal(new Vector2(640, 760), Utils.GetAndroidScreenPos(new Vector2(100, 200)));
+
+        TextWriter stdout = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        AudioManager.Instance.PlayLoopSound(ENSound.enBomber);
+        AudioManager.Instance.PlayLoopSound(ENSound.enBomber);
+        for (int i = 0; i < 3; i++)
+        {
+            AudioManager.Instance.StopLoopSound();
+        }
+        Console.SetOut(stdout);
+        Assert.Equal(2, printed.ToString().Split("sound: stop enBomber").Length - 1);
+    }
+
+    [Fact]
     public void EveryOtherHostMessageRaisesItsEventWithItsData()
     {
         TestGame.Start();
