@@ -25,9 +25,7 @@ namespace UnityEngine
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
@@ -50,10 +48,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0)
-        {
-        }
-
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
@@ -69,16 +63,9 @@ namespace UnityEngine
             }
         }
 
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         /// <summary>
@@ -152,11 +139,6 @@ namespace UnityEngine
         {
             return max <= min ? min : s_Random.Next(min, max);
         }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)s_Random.NextDouble() * (max - min);
-        }
     }
 
     public static class Time
@@ -196,7 +178,6 @@ namespace UnityEngine
     {
         Error,
         Assert,
-        Warning,
         Log,
         Exception,
     }

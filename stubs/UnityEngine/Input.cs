@@ -7,10 +7,6 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled,
     }
 
     public struct Touch

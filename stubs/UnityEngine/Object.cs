@@ -6,9 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-
     public class Object
     {
         protected string m_Name = "";
@@ -18,15 +15,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             return Engine.Clone(original);
-        }
-
-        public static void Destroy(Object obj)
-        {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null)
-            {
-                Engine.DestroyObject(go);
-            }
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -43,13 +31,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_IsAsset;
-        internal bool m_Destroyed;
         private bool m_Active = true;
         private Transform m_Transform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, false)
         {
@@ -196,11 +179,6 @@ namespace UnityEngine
         public Transform transform { get { return m_GameObject.transform; } }
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
-        public T GetComponent<T>()
-        {
-            return m_GameObject.GetComponent<T>();
-        }
-
         public T[] GetComponents<T>()
         {
             return m_GameObject.GetComponents<T>();
@@ -242,13 +220,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public int childCount { get { return m_Children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return m_Children[index];
-        }
-
         /// <summary>
         /// World position: no rotation or scale, so the parent's position plus the local one.
         /// </summary>
@@ -256,11 +227,6 @@ namespace UnityEngine
         {
             get { return m_Parent == null ? localPosition : m_Parent.position + localPosition; }
             set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
