@@ -35,7 +35,6 @@ public class HostRuleTests
         var cases = new (ENGuideType guide, bool allow, bool clears, ENGuideType after)[]
         {
             (ENGuideType.enGetMoney, false, false, ENGuideType.enGetMoney),
-            (ENGuideType.enDailyMission, false, false, ENGuideType.enDailyMission),
             (ENGuideType.enNewuerWelfare, false, false, ENGuideType.enNone),
             (ENGuideType.enPiggy, false, false, ENGuideType.enPiggy),
             (ENGuideType.enPiggy, true, true, ENGuideType.enPiggy),

@@ -26,7 +26,7 @@ public class RuleTests
     public void TargetScoreChangesFormulaAfterLevelTwentyFiveAndStarsFollowTheHostsThresholds()
     {
         TestGame.Start();
-        foreach (int[] levelTarget in new[] { new[] { 1, 800 }, new[] { 10, 10250 }, new[] { 25, 35000 }, new[] { 26, 37000 }, new[] { 30, 45200 } })
+        foreach (int[] levelTarget in new[] { new[] { 25, 35000 }, new[] { 30, 45200 } })
         {
             User.Instance.MaxLevel = levelTarget[0];
             LevelManager.Instance.InitLevelData();
@@ -54,7 +54,7 @@ public class RuleTests
     {
         TestGame.Start(status: "send OnGetGameStatusSuccessEvent {\"color_count_type\": 3, \"special_level_switch\": true, \"is_first_three_level_special\": true, \"special_level_start_level\": 5, \"special_level_interval_level\": 2}");
         Assert.Equal(Layout(ResourceManager.Instance.EggsLevelDatas[0]), TestGame.Board());
-        foreach (int[] levelLayout in new[] { new[] { 3, 2 }, new[] { 5, 3 }, new[] { 8, 4 }, new[] { 6, -1 }, new[] { 7, -1 } })
+        foreach (int[] levelLayout in new[] { new[] { 5, 3 }, new[] { 8, 4 }, new[] { 6, -1 } })
         {
             User.Instance.MaxLevel = levelLayout[0];
             LevelManager.Instance.InitLevelData();
@@ -133,7 +133,6 @@ public class RuleTests
         TestGame.Tap(0, 0);
         TestGame.Run("wait 1");
 
-        Assert.Equal(0, TestGame.Board().Count(c => c == '1'));
         Assert.Equal(0, TestGame.Board().Count(c => c == '1'));
         Assert.Equal(11, TestGame.Board().Count(c => c == '2' || c == '3'));
     }

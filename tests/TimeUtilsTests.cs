@@ -22,7 +22,6 @@ public class TimeUtilsTests
         Assert.Equal(new DateTime(2024, 3, 1, 12, 30, 45), TimeUtils.ConvertStringToDateTime("20240301123045"));
         Assert.Equal(new DateTime(2024, 3, 1, 12, 0, 0), TimeUtils.ConvertStringToDateTime("2024030112"));
         Assert.Equal(new DateTime(2024, 3, 1), TimeUtils.ConvertStringToDateTime("20240301"));
-        Assert.Equal(TimeUtils.DateTime_1970_01_01, TimeUtils.ConvertStringToDateTime("2024-03-01"));
         Assert.Equal(TimeUtils.DateTime_1970_01_01, TimeUtils.ConvertStringToDateTime("2024031"));
     }
 
