@@ -127,6 +127,8 @@ public class EventDispatcher
         List<IListener> listeners;
         if (s_Listeners.TryGetValue(eventName, out listeners))
         {
+            // A copy, so a listener that removes itself does not make the loop skip the next one.
+            listeners = new List<IListener>(listeners);
             for (int i = 0; i < listeners.Count; i++)
             {
                 // Each call is wrapped so one throwing listener cannot stop the rest; the
@@ -192,6 +194,7 @@ public class EventDispatcher
         List<IListener> listeners;
         if (s_Listeners.TryGetValue(eventName, out listeners))
         {
+            listeners = new List<IListener>(listeners);
             for (int i = 0; i < listeners.Count; i++)
             {
                 try
@@ -249,6 +252,7 @@ public class EventDispatcher
         List<IListener> listeners;
         if (s_Listeners.TryGetValue(eventName, out listeners))
         {
+            listeners = new List<IListener>(listeners);
             for (int i = 0; i < listeners.Count; i++)
             {
                 try
@@ -269,6 +273,7 @@ public class EventDispatcher
         List<IListener> listeners;
         if (s_Listeners.TryGetValue(eventName, out listeners))
         {
+            listeners = new List<IListener>(listeners);
             for (int i = 0; i < listeners.Count; i++)
             {
                 try

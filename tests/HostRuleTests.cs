@@ -25,6 +25,13 @@ public class HostRuleTests
         EventDispatcher.RemoveListener("e", first);
         EventDispatcher.Notify("e");
         Assert.Equal(new[] { "first", "last", "last" }, heard);
+
+        Action once = null;
+        once = () => EventDispatcher.RemoveListener("e", once);
+        EventDispatcher.AddListener("e", once);
+        EventDispatcher.AddListener("e", () => heard.Add("after once"));
+        EventDispatcher.Notify("e");
+        Assert.Equal(new[] { "first", "last", "last", "last", "after once" }, heard);
     }
 
     [Fact]
