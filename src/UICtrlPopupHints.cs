@@ -148,13 +148,13 @@ public class UICtrlPopupHints : UICtrlBase
                 info.NumObj.SetActive(true);
                 info.NumB.gameObject.SetActive(true);
             }
-            // The counter has two digits; 37 gives tens 3 and units 7. From 100 on, the tens index
-            // goes past 9.
-            int unit = desCount % 10;
+            // The counter has two digits; 37 gives tens 3 and units 7. From 100 on it shows 99.
+            int shown = desCount > 99 ? 99 : desCount;
+            int unit = shown % 10;
             info.NumB.sprite = SucSprites_Num[unit];
             if (desCount > 9)
             {
-                int decade = desCount / 10;
+                int decade = shown / 10;
                 info.NumA.sprite = SucSprites_Num[decade];
                 info.NumA.gameObject.SetActive(true);
             }

@@ -92,6 +92,9 @@ public class HostRuleTests
             Assert.Equal(countTier[1], Array.FindIndex(hints.Hints, h => h.activeSelf));
         }
         Assert.Equal("SucSprites_Num[4]", hints.NumInfos[0].NumA.sprite.name);
+        UIManager.Instance.OpenUI<UICtrlPopupHints>();
+        EventDispatcher.Notify<int, bool>(GlobalEventsName.Events_ShowHint, 123, false);
+        Assert.Equal("SucSprites_Num[9]", hints.NumInfos[0].NumA.sprite.name);
 
         TestGame.Run("send OnGetClickFeedBackCountEvent {\"cool_start\": 2, \"cool_end\": 3, \"bucuo_start\": 4, \"bucuo_end\": 5, \"geili_start\": 6, \"geili_end\": 7, \"shuai_start\": 8, \"shuai_end\": 9, \"taibang_start\": 10}", "send OnGetSoundConfigEvent {\"font_type\": 0}");
         UIManager.Instance.OpenUI<UICtrlPopupHints>();
