@@ -18,6 +18,11 @@ public class UICtrlGestureGuidance : UICtrlBase {
         EventDispatcher.RemoveListener<int>(GlobalEventsName.Events_OnGestureGuidanceCheck, OnGestureGuidanceCheck);
     }
 
+    // Closing the panel stops its check; the next ShowUI adds it again.
+    protected override void RemoveEvents() {
+        DeregisterEvents();
+    }
+
     /// <summary>
     /// Stops at the first entry with a matching type, even one already hidden, and reports it as
     /// player-driven with true.

@@ -114,5 +114,13 @@ public class HandGuideTests
         gestures.HideHand(3);
         Assert.DoesNotContain("gesture_hand", Engine.ScreenDump());
         Assert.Equal(2, TestGame.Calls.Count(c => c.StartsWith("onHideGestureGuidance")));
+
+        gestures.ShowHand(Vector3.zero, new ShowGestureGuidanceEventData(4, 60, false));
+        UIManager.Instance.CloseUI<UICtrlGestureGuidance>();
+        EventDispatcher.Notify<int>(GlobalEventsName.Events_OnGestureGuidanceCheck, 4);
+        Assert.Equal(2, TestGame.Calls.Count(c => c.StartsWith("onHideGestureGuidance")));
+        UIManager.Instance.OpenUI<UICtrlGestureGuidance>();
+        EventDispatcher.Notify<int>(GlobalEventsName.Events_OnGestureGuidanceCheck, 4);
+        Assert.Equal(3, TestGame.Calls.Count(c => c.StartsWith("onHideGestureGuidance")));
     }
 }
