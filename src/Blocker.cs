@@ -146,14 +146,14 @@ public class Blocker
             m_Hint.transform.localPosition = Vector3.zero;
             m_Hint.SetActive(true);
             // The hint is returned to the pool after 2.3 s. If StopTipsAnima or OnDestroyObj
-            // pushes it first, the null check in DelayRecyle stops it being pushed a second time.
-            AppFacade.Instance.StartCoroutine(DelayRecyle());
+            // pushes it first, DelayRecyle leaves it and any later hint alone.
+            AppFacade.Instance.StartCoroutine(DelayRecyle(m_Hint));
         }
     }
-    private IEnumerator DelayRecyle()
+    private IEnumerator DelayRecyle(GameObject hint)
     {
         yield return m_DelayPlayCompose;
-        if (m_Hint != null)
+        if (m_Hint == hint)
         {
             ResourcePool.Instance.Push(GlobalResPath.EffectHint, m_Hint);
             m_Hint = null;
