@@ -271,9 +271,8 @@ public class TimeUtils {
             return DateTime.Now.DayOfYear - firstTime.DayOfYear;
         } else if (0 < diffYear) {
             var lastDayOfFirstTimeYear = new DateTime(firstTime.Year, 12, 31);
-            // Whole years in between count as 365 days each. The year of firstTime counts its
-            // actual length.
-            return lastDayOfFirstTimeYear.DayOfYear - firstTime.DayOfYear + DateTime.Now.DayOfYear + (int)((diffYear - 1) * DAY_PER_YEAR);
+            // Whole years in between, like the year of firstTime, count their actual length.
+            return lastDayOfFirstTimeYear.DayOfYear - firstTime.DayOfYear + DateTime.Now.DayOfYear + (new DateTime(DateTime.Now.Year, 1, 1) - new DateTime(firstTime.Year + 1, 1, 1)).Days;
         } else {
             // A firstTime in a later year returns -1.
             return -1;
