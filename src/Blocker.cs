@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Board piece that sits on one Tiled cell. Instances are pooled: Init resets every field, so a
-/// recycled object carries no state from its last use.
+/// Board piece that sits on one Tiled cell. Instances are pooled: Init resets every field but the
+/// hint count, so a recycled object carries no state from its last use.
 /// </summary>
 public class Blocker
 {
@@ -40,6 +40,9 @@ public class Blocker
     private bool m_MarkDestroy;
     private ENCollectType m_AttachmentType;
     private ENBlockerType m_DestroyType;
+    // Counts the hints that StopTipsAnima and OnDestroyObj remove, so a hint's delayed recycle
+    // never takes a later hint.
+    private int m_HintRemoveCount;
 
     public int ID { get { return m_Id; } }
     public int CurIndex { get { return m_Index; } }
@@ -147,13 +150,13 @@ public class Blocker
             m_Hint.SetActive(true);
             // The hint is returned to the pool after 2.3 s. If StopTipsAnima or OnDestroyObj
             // pushes it first, DelayRecyle leaves it and any later hint alone.
-            AppFacade.Instance.StartCoroutine(DelayRecyle(m_Hint));
+            AppFacade.Instance.StartCoroutine(DelayRecyle(m_HintRemoveCount));
         }
     }
-    private IEnumerator DelayRecyle(GameObject hint)
+    private IEnumerator DelayRecyle(int removeCount)
     {
         yield return m_DelayPlayCompose;
-        if (m_Hint == hint)
+        if (m_Hint != null && m_HintRemoveCount == removeCount)
         {
             ResourcePool.Instance.Push(GlobalResPath.EffectHint, m_Hint);
             m_Hint = null;
@@ -245,6 +248,7 @@ public class Blocker
         {
             ResourcePool.Instance.Push(GlobalResPath.EffectHint, m_Hint);
             m_Hint = null;
+            m_HintRemoveCount++;
         }
         // 解除联系
         m_Tiled.Blocker = null;
@@ -322,6 +326,7 @@ public class Blocker
         {
             ResourcePool.Instance.Push(GlobalResPath.EffectHint, m_Hint);
             m_Hint = null;
+            m_HintRemoveCount++;
         }
     }
 
