@@ -72,7 +72,7 @@ public static class Host
                 break;
             case "screen":
                 // The score bar belongs to the host's main panel; the example shows it as a line.
-                Console.WriteLine("score " + LevelManager.Instance.CurLevelCore + " target " + LevelManager.Instance.CurLevelTargetCore);
+                Console.WriteLine("score " + LevelManager.Instance.CurLevelScore + " target " + LevelManager.Instance.CurLevelTargetScore);
                 Console.Write(Engine.ScreenDump());
                 break;
             default:

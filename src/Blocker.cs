@@ -219,7 +219,7 @@ public class Blocker
             // 如果是效果轰炸类型延迟刷新消除个数
             score = LevelManager.Instance.DesEffectScore;
         }
-        LevelManager.Instance.AddCore(score);
+        LevelManager.Instance.AddScore(score);
         LevelManager.Instance.ShowScoreEffect(m_Tiled.Position, score);
         EventDispatcher.Notify(GlobalEventsName.Events_DestroyBlokcer);
     }

@@ -33,8 +33,8 @@ public class FSDestroyBlockers : FSBase
         }
         // Each of the n pieces scores DES_BASE_SCORE * n.
         int score = LevelManager.DES_BASE_SCORE * count;
-        levelManager.AddCore(score * count);
-        levelManager.ShowCore(tileds, null, score, 0);
+        levelManager.AddScore(score * count);
+        levelManager.ShowScore(tileds, null, score, 0);
         EventDispatcher.Notify<int, bool>(GlobalEventsName.Events_ShowHint, count, true);
 
         ENBlockerType composeType = GetComposeType(count);
@@ -105,8 +105,8 @@ public class FSDestroyBlockers : FSBase
         int baseCount = levelManager.DestroyBaseTileds.Count;
         int effectCount = levelManager.DestroyEffectTileds.Count;
         int baseScore = LevelManager.DES_BASE_SCORE * baseCount;
-        levelManager.AddCore(baseScore * baseCount + levelManager.DesEffectScore * effectCount);
-        levelManager.ShowCore(levelManager.DestroyBaseTileds, levelManager.DestroyEffectTileds, baseScore, levelManager.DesEffectScore);
+        levelManager.AddScore(baseScore * baseCount + levelManager.DesEffectScore * effectCount);
+        levelManager.ShowScore(levelManager.DestroyBaseTileds, levelManager.DestroyEffectTileds, baseScore, levelManager.DesEffectScore);
         int left = levelManager.Map.GetLastBlockerNum();
         AndroidManager.PropClick((int)levelManager.AttachmentType, (int)levelManager.DestroyType - 1, baseCount + effectCount, m_PropId, left, m_CreateLastBlocker - left);
         Finish();

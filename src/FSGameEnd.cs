@@ -40,16 +40,16 @@ public class FSGameEnd : FSBase
             yield return new WaitForSeconds(CLEAR_INTERVAL);
         }
         int bonus = AndroidManager.IsLastChessRewardEnable() ? AndroidManager.GetLastChessRewardValue(left) : 0;
-        levelManager.AddCore(bonus);
+        levelManager.AddScore(bonus);
         UIManager.Instance.OpenUI<UICtrlEndScoreTips>(new object[] { left, bonus });
         AndroidManager.GameClickDisappearFinished(left, effectLeft);
 
-        levelManager.CurLevelTargetSuccess = levelManager.CurLevelCore >= levelManager.CurLevelTargetCore;
+        levelManager.CurLevelTargetSuccess = levelManager.CurLevelScore >= levelManager.CurLevelTargetScore;
         if (levelManager.CurLevelTargetSuccess)
         {
             EventDispatcher.Notify<int>(GlobalEventsName.Events_ShowSuccessHint, left);
             User.Instance.MaxLevel++;
-            AndroidManager.UpgradeLevel(User.Instance.MaxLevel, levelManager.CurLevelCore);
+            AndroidManager.UpgradeLevel(User.Instance.MaxLevel, levelManager.CurLevelScore);
             User.Instance.OnGameEnd();
         }
         else

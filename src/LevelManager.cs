@@ -11,9 +11,9 @@ public class LevelManager
     //达到这个级数，使用另外一套公式计算
     private const int LEVEL_LINE = 25;
     //25级之前的系数
-    private const int LEVEL_BASE_CORE1 = 800;
+    private const int LEVEL_BASE_SCORE1 = 800;
     //25级之后的系数
-    private const int LEVEL_BASE_CORE2 = 35000;
+    private const int LEVEL_BASE_SCORE2 = 35000;
     //当前随机数
     private System.Random m_Random;
     //当前关卡数据
@@ -39,11 +39,11 @@ public class LevelManager
     private Blocker m_DailyChestBlocker;
 
     //当前关卡分数
-    private int m_CurLevelCore;
+    private int m_CurLevelScore;
     //当前关卡步数
     private int m_CurLevelStep;
     //当前关卡目标
-    private int m_CurLevelTargetCore;
+    private int m_CurLevelTargetScore;
     //当前关卡是否完成
     private bool m_CurLevelTargetSuccess;
     //表示最近一关是否三色（true：三色，false：四色）
@@ -136,15 +136,15 @@ public class LevelManager
         }
     }
 
-    public int CurLevelCore
+    public int CurLevelScore
     {
         get
         {
-            return m_CurLevelCore;
+            return m_CurLevelScore;
         }
         set
         {
-            m_CurLevelCore = value;
+            m_CurLevelScore = value;
         }
     }
 
@@ -156,11 +156,11 @@ public class LevelManager
         }
     }
 
-    public int CurLevelTargetCore
+    public int CurLevelTargetScore
     {
         get
         {
-            return m_CurLevelTargetCore;
+            return m_CurLevelTargetScore;
         }
     }
 
@@ -421,7 +421,7 @@ public class LevelManager
     public void InitLevelData()
     {
         m_CurLevelTargetSuccess = false;
-        m_CurLevelCore = 0;
+        m_CurLevelScore = 0;
         m_CurLevelStep = 0;
         m_RedPacketBlocker = null;
         m_CoinBlocker = null;
@@ -470,14 +470,14 @@ public class LevelManager
         {
             // Target score up to level 25 is 800*L + 25*L*(L-1); for example level 10 gives 8000 +
             // 2250 = 10250, and level 25 gives 20000 + 15000 = 35000.
-            m_CurLevelTargetCore = LEVEL_BASE_CORE1 * User.Instance.MaxLevel + (User.Instance.MaxLevel - 1) * LEVEL_LINE * User.Instance.MaxLevel;
+            m_CurLevelTargetScore = LEVEL_BASE_SCORE1 * User.Instance.MaxLevel + (User.Instance.MaxLevel - 1) * LEVEL_LINE * User.Instance.MaxLevel;
         }
         else
         {
             // Past level 25 the target starts from 35000, which matches the level 25 value, and
             // grows by 2000 per level plus 10*n*(n-1), where n is levels past 25; for example
             // level 30 gives 35000 + 10000 + 200 = 45200.
-            m_CurLevelTargetCore = LEVEL_BASE_CORE2 + (User.Instance.MaxLevel - LEVEL_LINE) * 2000 + 10 * (User.Instance.MaxLevel - LEVEL_LINE) * (User.Instance.MaxLevel - LEVEL_LINE - 1);
+            m_CurLevelTargetScore = LEVEL_BASE_SCORE2 + (User.Instance.MaxLevel - LEVEL_LINE) * 2000 + 10 * (User.Instance.MaxLevel - LEVEL_LINE) * (User.Instance.MaxLevel - LEVEL_LINE - 1);
         }
         LoadLevelData();
     }
@@ -1162,12 +1162,12 @@ public class LevelManager
     /// 增加分数
     /// </summary>
     /// <param name="add">数量</param>
-    public void AddCore(int add)
+    public void AddScore(int add)
     {
         // Adds to both the lifetime total and the current level score; a negative value lowers
         // both.
-        User.Instance.AllCore += add;
-        m_CurLevelCore += add;
+        User.Instance.AllScore += add;
+        m_CurLevelScore += add;
     }
 
     /// <summary>
@@ -1197,7 +1197,7 @@ public class LevelManager
         }
     }
 
-    public void ShowScoreEffect(List<Tiled> tileds, int core)
+    public void ShowScoreEffect(List<Tiled> tileds, int score)
     {
         for (int i = 0; i < tileds.Count; i++)
         {
@@ -1205,7 +1205,7 @@ public class LevelManager
             FlyAnimationBase anima = obj.GetComponent<FlyAnimationBase>();
             obj.transform.position = tileds[i].Position;
             obj.SetActive(true);
-            anima.InitAnimation(core, new CollectData()
+            anima.InitAnimation(score, new CollectData()
             {
                 StartPos = tileds[i].Position, EndPos = FlyEnd, WaitFly = 0.150f + i * 0.05f, NeedArrive = true, CallBack = () =>
                 {
@@ -1224,22 +1224,22 @@ public class LevelManager
     /// </summary>
     /// <param name="baseTileds">基础方块列表</param>
     /// <param name="effectTileds">效果方块列表</param>
-    /// <param name="baseCore">基础方块表现分数</param>
-    /// <param name="effectCore">效果方块表现分数</param>
-    public void ShowCore(List<Tiled> baseTileds, List<Tiled> effectTileds, int baseCore, int effectCore)
+    /// <param name="baseScore">基础方块表现分数</param>
+    /// <param name="effectScore">效果方块表现分数</param>
+    public void ShowScore(List<Tiled> baseTileds, List<Tiled> effectTileds, int baseScore, int effectScore)
     {
         if (baseTileds != null)
         {
-            if (baseCore > 0)
+            if (baseScore > 0)
             {
-                ShowScoreEffect(baseTileds, baseCore);
+                ShowScoreEffect(baseTileds, baseScore);
             }
         }
         if (effectTileds != null)
         {
-            if(effectCore > 0)
+            if(effectScore > 0)
             {
-                ShowScoreEffect(effectTileds, effectCore);
+                ShowScoreEffect(effectTileds, effectScore);
             }
         }
     }
@@ -1579,15 +1579,15 @@ public class LevelManager
     public int GetCurrentStarLevel()
     {
         int starlevel = 0;
-        if (m_CurLevelCore >= StarScoreList[2])
+        if (m_CurLevelScore >= StarScoreList[2])
         {
             starlevel = 3;
         }
-        else if (m_CurLevelCore >= StarScoreList[1])
+        else if (m_CurLevelScore >= StarScoreList[1])
         {
             starlevel = 2;
         }
-        else if (m_CurLevelCore >= StarScoreList[0])
+        else if (m_CurLevelScore >= StarScoreList[0])
         {
             starlevel = 1;
         }

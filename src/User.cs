@@ -25,7 +25,7 @@ public class User
         }
     }
     private const string s_maxLevel = "MaxLevel";//当前已通过最大关卡 
-    private const string s_allCore = "AllCore";//当前总积分
+    private const string s_allScore = "AllCore";//当前总积分
     private const string s_showAreaGuide = "ShowAreaGuide";//是否已经引导显示静态范围
     private const string s_showSameColorGuide = "ShowSameColorGuide";//是否已经引导显示泡泡同色范围
     private const string s_showSquareGuide = "ShowSquareGuide";//是否已经引导显示锁定四方范围
@@ -140,12 +140,12 @@ public class User
     /// <summary>
     /// 当前总积分
     /// </summary>
-    public int AllCore
+    public int AllScore
     {
         get
         {
             int _value;
-            if (m_Data.TryGetValue(s_allCore, out _value))
+            if (m_Data.TryGetValue(s_allScore, out _value))
             {
                 return _value;
             }
@@ -157,13 +157,13 @@ public class User
         set
         {
             int _value;
-            if (m_Data.TryGetValue(s_allCore, out _value))
+            if (m_Data.TryGetValue(s_allScore, out _value))
             {
-                m_Data[s_allCore] = value;
+                m_Data[s_allScore] = value;
             }
             else
             {
-                m_Data.Add(s_allCore, value);
+                m_Data.Add(s_allScore, value);
             }
         }
     }
@@ -268,7 +268,7 @@ public class User
     {
         // MaxLevel defaults to 1, not 0, on a fresh install.
         Register(s_maxLevel, 1, ENPlayerPrefs.enInt);
-        Register(s_allCore, 0, ENPlayerPrefs.enInt);
+        Register(s_allScore, 0, ENPlayerPrefs.enInt);
         Register(s_showAreaGuide, 0, ENPlayerPrefs.enInt);
         Register(s_showSameColorGuide, 0, ENPlayerPrefs.enInt);
         Register(s_showSquareGuide, 0, ENPlayerPrefs.enInt);
@@ -327,10 +327,10 @@ public class User
     //游戏结束
     public void OnGameEnd()
     {
-        // MaxLevel and AllCore only reach PlayerPrefs here or in ClearPlayerPrefs, so a crash
+        // MaxLevel and AllScore only reach PlayerPrefs here or in ClearPlayerPrefs, so a crash
         // before this point loses in-memory progress.
         UpdatePlayerPrefs(s_maxLevel, MaxLevel, ENPlayerPrefs.enInt);
-        UpdatePlayerPrefs(s_allCore, AllCore, ENPlayerPrefs.enInt);
+        UpdatePlayerPrefs(s_allScore, AllScore, ENPlayerPrefs.enInt);
     }
 
     //清除游戏数据
@@ -339,13 +339,13 @@ public class User
         // Memory is reset first, and then the same values are written to disk, so both stay in
         // step. Bubble and ingots guide flags exist only on disk and are reset just below.
         MaxLevel = 1;
-        AllCore = 0;
+        AllScore = 0;
         SetShowEffectGuide(ENBlockerType.enArea, 0);
         SetShowEffectGuide(ENBlockerType.enSameColor, 0);
         SetShowEffectGuide(ENBlockerType.enSquare, 0);
 
         UpdatePlayerPrefs(s_maxLevel, MaxLevel, ENPlayerPrefs.enInt);
-        UpdatePlayerPrefs(s_allCore, AllCore, ENPlayerPrefs.enInt);
+        UpdatePlayerPrefs(s_allScore, AllScore, ENPlayerPrefs.enInt);
         UpdatePlayerPrefs(s_showAreaGuide, 0, ENPlayerPrefs.enInt);
         UpdatePlayerPrefs(s_showSameColorGuide, 0, ENPlayerPrefs.enInt);
         UpdatePlayerPrefs(s_showSquareGuide, 0, ENPlayerPrefs.enInt);

@@ -110,13 +110,13 @@ public class EffectTests
         List<Blocker> least = new List<Blocker>();
         LevelManager.Instance.Map.GetMinColorBlockers(least);
         int pieces = TestGame.Pieces;
-        int score = LevelManager.Instance.CurLevelCore;
+        int score = LevelManager.Instance.CurLevelScore;
 
         TestGame.Run("wait 2");
 
         Assert.Equal(new List<int> { 99 }, LevelManager.Instance.BomberFly);
         Assert.Equal(pieces - least.Count, TestGame.Pieces);
-        Assert.Equal(score + 5 * least.Count * least.Count, LevelManager.Instance.CurLevelCore);
+        Assert.Equal(score + 5 * least.Count * least.Count, LevelManager.Instance.CurLevelScore);
         pieces = TestGame.Pieces;
         tiled = TestGame.FindGroup(out size);
         TestGame.Tap(tiled.Row, tiled.Col);

@@ -165,21 +165,21 @@ public class HostTests
     {
         TestGame.Start();
         User.Instance.MaxLevel = 4;
-        User.Instance.AllCore = 1234;
+        User.Instance.AllScore = 1234;
         User.Instance.SetShowEffectGuide(ENBlockerType.enSquare, 1);
         User.Instance.OnShowEffectGuide(ENBlockerType.enSquare);
         User.Instance.OnGameEnd();
 
         TestGame.Start(keepPrefs: true);
         Assert.Equal(4, User.Instance.MaxLevel);
-        Assert.Equal(1234, User.Instance.AllCore);
+        Assert.Equal(1234, User.Instance.AllScore);
         Assert.Equal(1, User.Instance.GetShowEffectGuide(ENBlockerType.enSquare));
         Assert.Contains("getStarTargetScoreValueList(4)", TestGame.Calls);
 
         User.Instance.ClearPlayerPrefs();
         TestGame.Start(keepPrefs: true);
         Assert.Equal(1, User.Instance.MaxLevel);
-        Assert.Equal(0, User.Instance.AllCore);
+        Assert.Equal(0, User.Instance.AllScore);
         Assert.Equal(0, User.Instance.GetShowEffectGuide(ENBlockerType.enSquare));
     }
 

@@ -18,7 +18,7 @@ public class LevelEndTests
         Assert.Equal(0, TestGame.Pieces);
         Assert.Contains("getLastChessRewardValue(" + left + ")", TestGame.Calls);
         Assert.Contains(TestGame.Calls, c => c.StartsWith("onGameClickDisappearFinished(" + left + ", "));
-        int score = LevelManager.Instance.CurLevelCore;
+        int score = LevelManager.Instance.CurLevelScore;
         Assert.True(score >= 800);
         Assert.Contains("upgradeLevel(2, " + score + ")", TestGame.Calls);
         Assert.Equal(2, User.Instance.MaxLevel);
@@ -32,7 +32,7 @@ public class LevelEndTests
         File.WriteAllText("PlayerPrefs.json", "{\"MaxLevel\": 30}");
         TestGame.NoEffects();
         TestGame.Start(keepPrefs: true);
-        Assert.Equal(45200, LevelManager.Instance.CurLevelTargetCore);
+        Assert.Equal(45200, LevelManager.Instance.CurLevelTargetScore);
 
         TestGame.PlayToEnd();
         int left = LevelManager.Instance.DestroyBaseTileds.Count;
@@ -62,7 +62,7 @@ public class LevelEndTests
         Assert.Equal(12, coins);
         Assert.Equal(2, TestGame.Calls.Count(c => c == "onStartGame(False)"));
         Assert.Equal(100, TestGame.Pieces);
-        Assert.Equal(2 * 800 + 25 * 2, LevelManager.Instance.CurLevelTargetCore);
-        Assert.Equal(0, LevelManager.Instance.CurLevelCore);
+        Assert.Equal(2 * 800 + 25 * 2, LevelManager.Instance.CurLevelTargetScore);
+        Assert.Equal(0, LevelManager.Instance.CurLevelScore);
     }
 }

@@ -30,11 +30,11 @@ public class RuleTests
         {
             User.Instance.MaxLevel = levelTarget[0];
             LevelManager.Instance.InitLevelData();
-            Assert.Equal(levelTarget[1], LevelManager.Instance.CurLevelTargetCore);
+            Assert.Equal(levelTarget[1], LevelManager.Instance.CurLevelTargetScore);
         }
         foreach (int[] scoreStars in new[] { new[] { 999, 0 }, new[] { 1000, 1 }, new[] { 2999, 2 }, new[] { 3000, 3 } })
         {
-            LevelManager.Instance.CurLevelCore = scoreStars[0];
+            LevelManager.Instance.CurLevelScore = scoreStars[0];
             Assert.Equal(scoreStars[1], LevelManager.Instance.GetCurrentStarLevel());
         }
     }

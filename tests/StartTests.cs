@@ -34,7 +34,7 @@ public class StartTests
         Assert.Contains("onStartGame(False)", TestGame.Calls);
         Assert.Equal(Vector3.zero, CameraManager.Instance.Camera2D.transform.localPosition);
         Assert.Equal(new[] { 1000, 2000, 3000 }, LevelManager.Instance.StarScoreList);
-        Assert.Equal(800, LevelManager.Instance.CurLevelTargetCore);
+        Assert.Equal(800, LevelManager.Instance.CurLevelTargetScore);
         string[] pieces = Engine.ScreenDump().Split('\n').Where(l => l.Contains("/Blockers/") && l.Contains("sprite block_")).ToArray();
         Assert.Equal(100, pieces.Length);
     }

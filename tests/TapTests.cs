@@ -15,7 +15,7 @@ public class TapTests
 
         TestGame.Tap(tiled.Row, tiled.Col);
 
-        Assert.Equal(5 * size * size, LevelManager.Instance.CurLevelCore);
+        Assert.Equal(5 * size * size, LevelManager.Instance.CurLevelScore);
         Assert.Equal(100 - size, TestGame.Pieces);
         Assert.Contains("NumInfos[0].NumB image SucSprites_Num[" + size % 10 + "]", Engine.ScreenDump());
         Assert.Contains("+" + 5 * size, Engine.ScreenDump());
@@ -43,11 +43,11 @@ public class TapTests
         TestGame.Tap(tiled.Row, tiled.Col);
         Assert.Equal(100 - size, TestGame.Pieces);
         Assert.False(FSManager.Instance.IsFinish());
-        int score = LevelManager.Instance.CurLevelCore;
+        int score = LevelManager.Instance.CurLevelScore;
         int otherSize;
         Tiled other = TestGame.FindGroup(out otherSize);
         TestGame.Tap(other.Row, other.Col);
-        Assert.Equal(score, LevelManager.Instance.CurLevelCore);
+        Assert.Equal(score, LevelManager.Instance.CurLevelScore);
         Assert.Equal(100 - size, TestGame.Pieces);
     }
 
