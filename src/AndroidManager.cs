@@ -356,18 +356,17 @@ public static class AndroidManager
     }
 
 
-    public static void PropCreate(int propType, int propId, int remainPeices)
+    public static void PropCreate(int propType, int propId, int remainPieces)
     {
-        // The parameter name remainPeices is kept as written; it is the number of pieces left when
-        // the prop was made.
-        PluginClass.CallStatic("onPropCreate", propType, propId, remainPeices);
+        // remainPieces is the number of pieces left when the prop was made.
+        PluginClass.CallStatic("onPropCreate", propType, propId, remainPieces);
     }
 
 
-    public static void PropClick(int clearType, int propType, int clearValue, int propId, int remainPeices, int createClickOffset)
+    public static void PropClick(int clearType, int propType, int clearValue, int propId, int remainPieces, int createClickOffset)
     {
         // All six ints are passed in this order, which must match the Java signature.
-        PluginClass.CallStatic("onPropClick", clearType, propType, clearValue, propId, remainPeices, createClickOffset);
+        PluginClass.CallStatic("onPropClick", clearType, propType, clearValue, propId, remainPieces, createClickOffset);
     }
 
     public static void PropGuideShow(int propType)

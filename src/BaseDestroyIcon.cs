@@ -8,7 +8,7 @@ public class BaseDestroyIcon : MonoBehaviour
     /// <summary>
     /// color indexes Textures directly, so it has to be between 0 and Textures.Length - 1.
     /// </summary>
-    public void ChangeIncoByColor(int color)
+    public void ChangeIconByColor(int color)
     {
         // Reading Renderer.material gives this renderer its own material instance, so only this
         // icon's texture changes.

@@ -149,11 +149,11 @@ public class Blocker
             m_Hint.transform.localPosition = Vector3.zero;
             m_Hint.SetActive(true);
             // The hint is returned to the pool after 2.3 s. If StopTipsAnima or OnDestroyObj
-            // pushes it first, DelayRecyle leaves it and any later hint alone.
-            AppFacade.Instance.StartCoroutine(DelayRecyle(m_HintRemoveCount));
+            // pushes it first, DelayRecycle leaves it and any later hint alone.
+            AppFacade.Instance.StartCoroutine(DelayRecycle(m_HintRemoveCount));
         }
     }
-    private IEnumerator DelayRecyle(int removeCount)
+    private IEnumerator DelayRecycle(int removeCount)
     {
         yield return m_DelayPlayCompose;
         if (m_Hint != null && m_HintRemoveCount == removeCount)
@@ -221,7 +221,7 @@ public class Blocker
         }
         LevelManager.Instance.AddScore(score);
         LevelManager.Instance.ShowScoreEffect(m_Tiled.Position, score);
-        EventDispatcher.Notify(GlobalEventsName.Events_DestroyBlokcer);
+        EventDispatcher.Notify(GlobalEventsName.Events_DestroyBlocker);
     }
 
     /// <summary>
@@ -285,17 +285,17 @@ public class Blocker
         string pieceResPath = GlobalResPath.BlockDestroyPath_A;
         // Effect type 2 recolours the particle pieces by base colour, which needs a base id to
         // pick the colour.
-        bool changeIncoByColor = User.Instance.EffectOptimizeInfoData.click_effect_type == 2 && IsBaseBlocker();
-        if (changeIncoByColor)
+        bool changeIconByColor = User.Instance.EffectOptimizeInfoData.click_effect_type == 2 && IsBaseBlocker();
+        if (changeIconByColor)
         {
             pieceResPath = GlobalResPath.BlockDestroyPath_B;
         }
         GameObject piece = ResourcePool.Instance.Pop(pieceResPath);
         piece.transform.position = m_Block.transform.position;
         piece.SetActive(true);
-        if (changeIncoByColor)
+        if (changeIconByColor)
         {
-            piece.gameObject.GetComponent<BaseDestroyIcon>().ChangeIncoByColor(m_Id - 1);
+            piece.gameObject.GetComponent<BaseDestroyIcon>().ChangeIconByColor(m_Id - 1);
         }
         // The pooled effect is handed back with a 1.2 s delay so its animation can finish playing.
         ResourcePool.Instance.Push(pieceResPath, piece, 1.2f);

@@ -9,9 +9,9 @@ public class EffectArea : EffectBase
     private static readonly int[] ROW_DIRS = { -1, 1, 0, 0 };
     private static readonly int[] COL_DIRS = { 0, 0, -1, 1 };
 
-    public override void Reset(Tiled orgin, Action callback)
+    public override void Reset(Tiled origin, Action callback)
     {
-        base.Reset(orgin, callback);
+        base.Reset(origin, callback);
         m_EffectType = ENBlockerType.enArea;
     }
 
@@ -19,13 +19,13 @@ public class EffectArea : EffectBase
     {
         base.OnStart();
         m_IsRecordSelf = true;
-        MarkBlocker(m_Orgin);
+        MarkBlocker(m_Origin);
         int range = LevelManager.Instance.ComposeDatas[(int)m_EffectType].CrushInfo;
         for (int dir = 0; dir < ROW_DIRS.Length; dir++)
         {
             for (int step = 1; step <= range; step++)
             {
-                Tiled tiled = LevelManager.Instance.Map.GetTiled(m_Orgin.Row + ROW_DIRS[dir] * step, m_Orgin.Col + COL_DIRS[dir] * step);
+                Tiled tiled = LevelManager.Instance.Map.GetTiled(m_Origin.Row + ROW_DIRS[dir] * step, m_Origin.Col + COL_DIRS[dir] * step);
                 if (tiled != null && tiled.Blocker != null && !tiled.Blocker.IsMarkDestroy)
                 {
                     MarkBlocker(tiled);
@@ -35,7 +35,7 @@ public class EffectArea : EffectBase
         SetDestroyInfo();
 
         GameObject effectObj = ResourcePool.Instance.Pop(GlobalResPath.AreaBlockDestroyPath);
-        effectObj.transform.position = m_Orgin.Position;
+        effectObj.transform.position = m_Origin.Position;
         effectObj.SetActive(true);
         ResourcePool.Instance.Push(GlobalResPath.AreaBlockDestroyPath, effectObj, 1f);
         for (int i = 0; i < m_Blockers.Count; i++)

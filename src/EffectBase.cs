@@ -7,15 +7,15 @@ using System.Collections.Generic;
 /// </summary>
 public abstract class EffectBase
 {
-    protected Tiled m_Orgin;
+    protected Tiled m_Origin;
     protected Action m_CallBack;
     protected List<Blocker> m_Blockers = new List<Blocker>();
     protected bool m_IsRecordSelf;
     protected ENBlockerType m_EffectType;
 
-    public virtual void Reset(Tiled orgin, Action callback)
+    public virtual void Reset(Tiled origin, Action callback)
     {
-        m_Orgin = orgin;
+        m_Origin = origin;
         m_CallBack = callback;
         m_Blockers.Clear();
         m_IsRecordSelf = false;

@@ -13,9 +13,9 @@ public class EffectSameColor : EffectBase
     private bool m_IsFinish;
     private float m_Timer;
 
-    public override void Reset(Tiled orgin, Action callback)
+    public override void Reset(Tiled origin, Action callback)
     {
-        base.Reset(orgin, callback);
+        base.Reset(origin, callback);
         m_ColorBlockers.Clear();
         m_IsFinish = false;
         m_Timer = 0f;
@@ -27,7 +27,7 @@ public class EffectSameColor : EffectBase
         base.OnStart();
         LevelManager levelManager = LevelManager.Instance;
         m_IsRecordSelf = true;
-        MarkBlocker(m_Orgin);
+        MarkBlocker(m_Origin);
         levelManager.Map.GetMostColorBlockers(m_ColorBlockers);
         m_ColorBlockers.RemoveAll(blocker => blocker.IsMarkDestroy);
         int count = m_ColorBlockers.Count;
@@ -44,7 +44,7 @@ public class EffectSameColor : EffectBase
             blocker.PlaySameColorCrushShakeAnim();
         }
         SetDestroyInfo();
-        m_Orgin.Blocker.Destroy();
+        m_Origin.Blocker.Destroy();
         AudioManager.Instance.PlayDestroySound(ENSound.enSameColor);
     }
 

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class EffectSquare : EffectBase
 {
-    private List<GameObject> m_SauareArtRootList = new List<GameObject>();
+    private List<GameObject> m_SquareArtRootList = new List<GameObject>();
     private List<GameObject> m_TargetEffect_ObjList = new List<GameObject>();
     //选取待消除方块
     private List<Blocker> m_LastBlocker = new List<Blocker>();
@@ -28,10 +28,10 @@ public class EffectSquare : EffectBase
     /// The lists of art roots, target markers and crush behaviours are emptied in OnAllArrived, not
     /// here.
     /// </summary>
-    public override void Reset(Tiled orgin, Action callback)
+    public override void Reset(Tiled origin, Action callback)
 
     {
-        base.Reset(orgin, callback);
+        base.Reset(origin, callback);
         m_IsFinish = false;
         m_Count = 0;
         m_LeftCount = 0;
@@ -46,10 +46,10 @@ public class EffectSquare : EffectBase
     public override void OnStart()
     {
         base.OnStart();
-        // Marking must run before the origin blocker is destroyed, since it reads m_Orgin.Blocker;
+        // Marking must run before the origin blocker is destroyed, since it reads m_Origin.Blocker;
         // CreateEffect must follow, since it reads m_FlyBlocker.
-        CheckDestroyTileds(m_Orgin, LevelManager.Instance.DestroyCols);
-        m_Orgin.Blocker.Destroy();
+        CheckDestroyTileds(m_Origin, LevelManager.Instance.DestroyCols);
+        m_Origin.Blocker.Destroy();
         CreateEffect();
 
 
@@ -58,19 +58,19 @@ public class EffectSquare : EffectBase
 
     }
 
-    private void CheckDestroyTileds(Tiled orign, List<int> cols)
+    private void CheckDestroyTileds(Tiled origin, List<int> cols)
     {
         // The origin is recorded only if no other effect has marked it already; cols collects the
         // columns that will need refilling.
-        if (!orign.Blocker.IsMarkDestroy)
+        if (!origin.Blocker.IsMarkDestroy)
         {
             m_IsRecordSelf = true;
-            m_Blockers.Add(orign.Blocker);
-            SetAttachmentType(orign);
-            orign.Blocker.MarkDestroy(m_EffectType);
-            if (!cols.Contains(orign.Col))
+            m_Blockers.Add(origin.Blocker);
+            SetAttachmentType(origin);
+            origin.Blocker.MarkDestroy(m_EffectType);
+            if (!cols.Contains(origin.Col))
             {
-                cols.Add(orign.Col);
+                cols.Add(origin.Col);
             }
         }
 
@@ -139,8 +139,8 @@ public class EffectSquare : EffectBase
             {
 
                 GameObject artRoot = ResourcePool.Instance.Pop(GlobalResPath.SquareArtRoot);
-                artRoot.transform.position = m_Orgin.Position;
-                m_SauareArtRootList.Add(artRoot);
+                artRoot.transform.position = m_Origin.Position;
+                m_SquareArtRootList.Add(artRoot);
                 SquareCrushBehaviour crush = artRoot.GetComponent<SquareCrushBehaviour>();
                 m_SquareCrushList.Add(crush);
                 OnSetFlyEffectData(m_SquareCrushList[i], m_FlyBlocker[i].SelfTiled,i);
@@ -194,7 +194,7 @@ public class EffectSquare : EffectBase
 
             GameObject effectObj = ResourcePool.Instance.Pop(GlobalResPath.SquareNormalBang);
             effectObj.SetActive(true);
-            effectObj.transform.position = m_Orgin.Position;
+            effectObj.transform.position = m_Origin.Position;
             ResourcePool.Instance.Push(GlobalResPath.SquareNormalBang, effectObj, 1f);
         }
       
@@ -233,9 +233,9 @@ public class EffectSquare : EffectBase
     private void OnAllArrived()
     {
         m_IsFinish = true;
-        for (int i = 0; i < m_SauareArtRootList.Count; i++)
+        for (int i = 0; i < m_SquareArtRootList.Count; i++)
         {
-            ResourcePool.Instance.Push(GlobalResPath.SquareArtRoot, m_SauareArtRootList[i],0);
+            ResourcePool.Instance.Push(GlobalResPath.SquareArtRoot, m_SquareArtRootList[i],0);
         }
         for (int j = 0; j < m_TargetEffect_ObjList.Count; j++)
         {
@@ -243,7 +243,7 @@ public class EffectSquare : EffectBase
         }
 
         m_TargetEffect_ObjList.Clear();
-        m_SauareArtRootList.Clear();
+        m_SquareArtRootList.Clear();
         m_SquareCrushList.Clear();
 
         m_CallBack?.Invoke();

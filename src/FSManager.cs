@@ -95,7 +95,7 @@ public class FSManager
     /// 检查是否爆炸
     /// </summary>
     /// <returns></returns>
-    bool CheckBomer()
+    bool CheckBomber()
     {
         // Each threshold fires at most once per level: a bomb triggers when the remaining blocker
         // count is at or below it and it has not been recorded in BomberFly. For thresholds {30,
@@ -126,9 +126,9 @@ public class FSManager
     void OnFallingState()
     {
         m_CurState = CreateState(m_FinishStateType);
-        // The check runs only when the switch is on; CheckBomer also records the threshold it
+        // The check runs only when the switch is on; CheckBomber also records the threshold it
         // used, so changing the order of these conditions would change that record.
-        if (User.Instance.EffectOptimizeInfoData.props_same_color_clear_switch == true && CheckBomer())
+        if (User.Instance.EffectOptimizeInfoData.props_same_color_clear_switch == true && CheckBomber())
         {
             m_FinishStateType = FSStateType.FSBomber;
         }else {

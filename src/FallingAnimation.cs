@@ -66,7 +66,7 @@ public class FallingAnimation
 
     private void TryFallingNext()
     {
-        Tiled dest = m_DestTiled.Nextiled;
+        Tiled dest = m_DestTiled.NextTiled;
         // In sideways mode moveTimes counts segments including the first, so 2 gives the first
         // move plus one step left.
         if (m_IsMoveCol)

@@ -37,7 +37,7 @@ public class FallingManager
     /// <summary>
     /// Tick does nothing until OnStart sets this flag.
     /// </summary>
-    bool m_IsSatrt;//开始标记
+    bool m_IsStart;//开始标记
     /// <summary>
     /// Counts the columns shifted in the current horizontal move and is passed to each animation.
     /// </summary>
@@ -84,7 +84,7 @@ public class FallingManager
     public void OnStart(FSBase fsState)
     {
         m_FSState = fsState;
-        m_IsSatrt = true;
+        m_IsStart = true;
         m_MoveTimes = 0;
 
         TriggerFalling();
@@ -137,12 +137,12 @@ public class FallingManager
     /// <returns></returns>
     Tiled FindPrevBlockerTiled(Tiled empty)
     {
-        var buttomTiled = empty.PrevTiled;
-        if (buttomTiled == null) return null;
+        var prevTiled = empty.PrevTiled;
+        if (prevTiled == null) return null;
         // Walks the PrevTiled chain to the nearest tile holding a blocker that is not already
         // falling this pass.
-        if (buttomTiled.Blocker != null && !m_WaitFallingTileds.Contains(buttomTiled)) return buttomTiled;
-        return FindPrevBlockerTiled(buttomTiled);
+        if (prevTiled.Blocker != null && !m_WaitFallingTileds.Contains(prevTiled)) return prevTiled;
+        return FindPrevBlockerTiled(prevTiled);
     }
 
     /// <summary>
@@ -213,7 +213,7 @@ public class FallingManager
     public void Tick()
     {
         //没有开始，直接返回
-        if (!m_IsSatrt) return;
+        if (!m_IsStart) return;
 
         //更新
         for (int i = 0; i < m_FallingAnimas.Count; i++)
@@ -237,7 +237,7 @@ public class FallingManager
         //检查是否全部下落完毕
         if (m_FallingAnimas.Count == 0 && !CheckHorizontalFalling())
         {
-            m_IsSatrt = false;
+            m_IsStart = false;
             m_FSState.Finish();
             return;
         }

@@ -28,9 +28,9 @@ public struct UpgradeRedPacketData
 {
     public int red_packet_count;
 
-    public UpgradeRedPacketData(int cout)
+    public UpgradeRedPacketData(int count)
     {
-        red_packet_count = cout;
+        red_packet_count = count;
     }
 }
 

@@ -23,7 +23,7 @@ public class GlobalEventsName
     public static string Events_CloseGuide = "Events_CloseGuide";
     public static string Events_StartLoading = "Events_StartLoading";
     public static string Events_EndLoading = "Events_EndLoading";
-    public static string Events_DestroyBlokcer = "Events_DestroyBlokcer";
+    public static string Events_DestroyBlocker = "Events_DestroyBlokcer";
     /// <summary>
     /// Sent by EffectSquare once per arrived flight, with the target tile's Guid as the int
     /// payload.
@@ -85,7 +85,7 @@ public class GlobalEventsName
     public static string Events_Receive_OnReceiveCoinBtnHide = "Events_Receive_OnReceiveCoinBtnHide";  //重定向领取活动显示
     public static string Events_Receive_OnBonusDogsEntrance = "Events_Receive_OnBonusDogsEntrance";  //接收福犬通知
     public static string Events_Receive_OnBonusDogsCollectAni = "Events_Receive_OnBonusDogsCollectAni";  //接收福犬通知
-    public static string Events_Recerve_OnHideBonusDogsEntrance = "Events_Recerve_OnHideBonusDogsEntrance";  //隐藏福犬通知
+    public static string Events_Receive_OnHideBonusDogsEntrance = "Events_Recerve_OnHideBonusDogsEntrance";  //隐藏福犬通知
 
     public static string Events_Receive_OnRefreshTaskCount = "Events_Receive_OnRefreshTaskCount";  //刷新每日任务任务数量
     public static string Events_Receive_OnShowHandGuide = "Events_Receive_OnShowHandGuide";  //显示引导状态信号

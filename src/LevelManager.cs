@@ -20,7 +20,7 @@ public class LevelManager
     private int m_LevelDataIdx;
 
     //飞行屏蔽输入的时间     此处暂定1.25s
-    private float m_DalyFlyTime = 1.25f;
+    private float m_DelayFlyTime = 1.25f;
     //是否正在飞向中心
     private bool m_IsFlyMap;
     //飞行方向
@@ -28,9 +28,9 @@ public class LevelManager
     //重玩
     private bool m_IsRePlay;
     //屏蔽飞行输入计时开关
-    private bool m_DalyFlySwitch;
+    private bool m_DelayFlySwitch;
     //飞行计时
-    private float m_DalyFlyTimer;
+    private float m_DelayFlyTimer;
     //记录红包
     private Blocker m_RedPacketBlocker;
     //记录金币
@@ -77,7 +77,7 @@ public class LevelManager
     //是否显示道具提示弹窗
     private bool m_IsShowPropTips;
     //是否点击到任意方块
-    private bool m_IsShowEffectGuid;
+    private bool m_IsShowEffectGuide;
     //分数阶段
     private List<int> m_starScoreList = new List<int>();
 
@@ -325,15 +325,15 @@ public class LevelManager
         }
     }
 
-    public bool IsShowEffectGuid
+    public bool IsShowEffectGuide
     {
         get
         {
-            return m_IsShowEffectGuid;
+            return m_IsShowEffectGuide;
         }
         set
         {
-            m_IsShowEffectGuid = value;
+            m_IsShowEffectGuide = value;
         }
     }
 
@@ -426,7 +426,7 @@ public class LevelManager
         m_RedPacketBlocker = null;
         m_CoinBlocker = null;
         m_DailyChestBlocker = null;
-        m_IsShowEffectGuid = false;
+        m_IsShowEffectGuide = false;
         
         m_CurEffectCount = 0;
         m_CurSameColorCount = 0;
@@ -732,7 +732,7 @@ public class LevelManager
     private void FlyAnima()
     {
         m_IsFlyMap = true;
-        m_DalyFlyTimer = 0f;
+        m_DelayFlyTimer = 0f;
         // The direction is fixed once here; CheckFly moves along it each tick until it reaches the
         // origin.
         m_FlyDir = (Vector3.zero - CameraManager.Instance.Camera2D.transform.localPosition).normalized;
@@ -819,17 +819,17 @@ public class LevelManager
     {
         if (m_IsFlyMap)
         {
-            // Input stays blocked for m_DalyFlyTime (1.25 s) before the camera moves. Nothing
+            // Input stays blocked for m_DelayFlyTime (1.25 s) before the camera moves. Nothing
             // shown here sets the switch, so this wait only runs when it is turned on.
-            if (m_DalyFlySwitch)
+            if (m_DelayFlySwitch)
             {
-                if (m_DalyFlyTimer >= m_DalyFlyTime)
+                if (m_DelayFlyTimer >= m_DelayFlyTime)
                 {
-                    m_DalyFlySwitch = false;
+                    m_DelayFlySwitch = false;
                 }
                 else
                 {
-                    m_DalyFlyTimer += Time.deltaTime;
+                    m_DelayFlyTimer += Time.deltaTime;
                     return;
                 }
             }
@@ -1373,8 +1373,8 @@ public class LevelManager
     /// <summary>
     /// 检测红包产生
     /// </summary>
-    /// <param name="needGuid">是否需要引导</param>
-    public void OnCheckCreateRedBacket(bool needGuid)
+    /// <param name="needGuide">是否需要引导</param>
+    public void OnCheckCreateRedPacket(bool needGuide)
     {
         if (m_RedPacketBlocker != null)
         {
@@ -1425,7 +1425,7 @@ public class LevelManager
         m_RedPacketBlocker = m_AllBlockers[rdownum];
         m_RedPacketBlocker.CreateAttachment(ENCollectType.enRedPacket);
         AndroidManager.RedPacketCreateResult(1);
-        if (needGuid)
+        if (needGuide)
         {
             User.Instance.GuideType = ENGuideType.enRedPacket;
             // The last argument is true for columns 0..5, which the guide UI uses for placement.
@@ -1437,8 +1437,8 @@ public class LevelManager
     /// <summary>
     /// 检测金币产生
     /// </summary>
-    /// <param name="needGuid">是否需要引导</param>
-    public void OnCheckCreateCoin(bool needGuid)
+    /// <param name="needGuide">是否需要引导</param>
+    public void OnCheckCreateCoin(bool needGuide)
     {
         if (m_CoinBlocker != null)
         {
@@ -1479,8 +1479,8 @@ public class LevelManager
     /// <summary>
     /// 检测宝箱
     /// </summary>
-    /// <param name="needGuid">是否需要引导</param>
-    public void OnCheckDailyChest(bool needGuid) {
+    /// <param name="needGuide">是否需要引导</param>
+    public void OnCheckDailyChest(bool needGuide) {
         if (m_DailyChestBlocker != null) {
             return;
         }

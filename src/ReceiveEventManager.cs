@@ -36,7 +36,7 @@ public class ReceiveEventManager : MonoBehaviour
     public void OnHideBonusDogEnterEvent(string jsonData)
     {
         // The payload is ignored; only the event is sent.
-        EventDispatcher.Notify(GlobalEventsName.Events_Recerve_OnHideBonusDogsEntrance);
+        EventDispatcher.Notify(GlobalEventsName.Events_Receive_OnHideBonusDogsEntrance);
     }
     public void OnShowBonusDogCollectAnimEvent(string jsonData)
     {

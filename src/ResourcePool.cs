@@ -158,11 +158,11 @@ public class ResourcePool
         {
             // With a delay the object stays active where it is and is not in the pool yet, so a
             // Pop in the meantime builds a new one.
-            AppFacade.Instance.StartCoroutine(DelayRecyle(res, obj, delay));
+            AppFacade.Instance.StartCoroutine(DelayRecycle(res, obj, delay));
         }
     }
 
-    IEnumerator DelayRecyle(List<GameObject> list, GameObject obj, float delay)
+    IEnumerator DelayRecycle(List<GameObject> list, GameObject obj, float delay)
     {
         yield return new WaitForSeconds(delay);
 

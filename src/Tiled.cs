@@ -31,7 +31,7 @@ public class Tiled
     /// Row - 1 is the row above. Returns null at the top edge.
     /// </summary>
     public Tiled PrevTiled { get { return m_TiledMap.GetTiled(m_Row - 1, m_Col); } }
-    public Tiled Nextiled { get { return m_TiledMap.GetTiled(m_Row + 1, m_Col); } }
+    public Tiled NextTiled { get { return m_TiledMap.GetTiled(m_Row + 1, m_Col); } }
     public Vector3 LocalPosition { get { return m_TiledRoot.transform.localPosition; } }
     public Vector3 Position { get { return m_TiledRoot.transform.position; } }
 

@@ -193,22 +193,22 @@ public class TiledMapTouchHelper
         if (User.Instance.GuideType == ENGuideType.enLevel)
         {
             //新手引导 限制必须点中基础方块
-            var guideDestoryList = LevelManager.Instance.DestroyBaseTileds;
+            var guideDestroyList = LevelManager.Instance.DestroyBaseTileds;
             // With no listed target tiles, any block may be tapped and the guide closes.
-            if (guideDestoryList.Count > 0)
+            if (guideDestroyList.Count > 0)
             {
-                bool canDestory = false;
-                for (int i = 0; i < guideDestoryList.Count; i++)
+                bool canDestroy = false;
+                for (int i = 0; i < guideDestroyList.Count; i++)
                 {
-                    if (guideDestoryList[i].Blocker != null && tiled.Blocker == guideDestoryList[i].Blocker)
+                    if (guideDestroyList[i].Blocker != null && tiled.Blocker == guideDestroyList[i].Blocker)
                     {
-                        canDestory = true;
+                        canDestroy = true;
                         AndroidManager.ClickChessMatchGuide();
                         break ;
                     }
                 }
                 //关卡新手引导中只允许点击匹配 
-                if (!canDestory)
+                if (!canDestroy)
                 {
                     return;
                 }

@@ -133,15 +133,15 @@ public class TimeUtils {
         int day = int.Parse(dateString.Substring(offset += length, length));
         int hour = 0;
         int minute = 0;
-        int secon = 0;
+        int second = 0;
         if (dateString.Length >= offset + 2 * length)
             hour = int.Parse(dateString.Substring(offset += length, length));
         if (dateString.Length >= offset + 2 * length)
             minute = int.Parse(dateString.Substring(offset += length, length));
         if (dateString.Length >= offset + 2 * length)
-            secon = int.Parse(dateString.Substring(offset += length, length));
+            second = int.Parse(dateString.Substring(offset += length, length));
 
-        dateTime = new DateTime(year, month, day, hour, minute, secon, DateTimeKind.Local);
+        dateTime = new DateTime(year, month, day, hour, minute, second, DateTimeKind.Local);
         return dateTime;
     }
 
@@ -155,18 +155,18 @@ public class TimeUtils {
 
     //得到剩余距离
     //格式显示：[h]00:00:00
-    public static string GetCountDownStrAs_HMS(double totalSecods) {
-        int h = Mathf.FloorToInt((float)(totalSecods / 3600));
-        int m = Mathf.FloorToInt((float)(totalSecods - h * 3600) / 60);
-        int s = Mathf.FloorToInt((float)(totalSecods - h * 3600 - m * 60));
+    public static string GetCountDownStrAs_HMS(double totalSeconds) {
+        int h = Mathf.FloorToInt((float)(totalSeconds / 3600));
+        int m = Mathf.FloorToInt((float)(totalSeconds - h * 3600) / 60);
+        int s = Mathf.FloorToInt((float)(totalSeconds - h * 3600 - m * 60));
 
         return GetTimeStr(h, m, s);
     }
 
     //显示方式：[mm]:[ss]
-    public static string GetCountDownStrAs_MS(double totalSecods) {
-        int m = Mathf.FloorToInt((float)totalSecods / 60f);
-        int s = Mathf.FloorToInt((float)totalSecods - m * Minute2Second);
+    public static string GetCountDownStrAs_MS(double totalSeconds) {
+        int m = Mathf.FloorToInt((float)totalSeconds / 60f);
+        int s = Mathf.FloorToInt((float)totalSeconds - m * Minute2Second);
 
         return GetTimeStr(0, m, s);
     }

@@ -16,7 +16,7 @@ public class UICtrlEndScoreTips : UICtrlBase
     private const string SCORE_TIPS_ANI2 = "Anim_UI_ScoreTips_2";
 
     private bool m_ScoreTipsSwitch;
-    private bool m_FlayScoreSwitch;
+    private bool m_FlyScoreSwitch;
     private float m_ScoreTipsTimer;
     private float m_ScoreTipsTime;
     private int m_Score;
@@ -36,7 +36,7 @@ public class UICtrlEndScoreTips : UICtrlBase
     private void OnShowEndScoreTips(int count, int score)
     {
         m_ScoreTipsSwitch = true;
-        m_FlayScoreSwitch = false;
+        m_FlyScoreSwitch = false;
         m_ScoreTipsTimer = 0;
 
         m_ScoreBuilder.Clear();
@@ -75,9 +75,9 @@ public class UICtrlEndScoreTips : UICtrlBase
         {
             // The flag makes the score fly out once, 0.5 seconds in, from the score text's
             // position.
-            if (!m_FlayScoreSwitch && m_Score > 0 && m_ScoreTipsTimer >= 0.5f)
+            if (!m_FlyScoreSwitch && m_Score > 0 && m_ScoreTipsTimer >= 0.5f)
             {
-                m_FlayScoreSwitch = true;
+                m_FlyScoreSwitch = true;
                 LevelManager.Instance.ShowScoreEffect(GameEndScoreText.transform.position, m_Score, true);
             }
 

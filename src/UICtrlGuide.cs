@@ -60,7 +60,7 @@ public class UICtrlGuide : UICtrlBase
 	public Animation BubbleTip_ani;
 
 	float m_bubbleTipTime = 15f;
-	float m_bubbleDeadLineTiem = 20f;
+	float m_bubbleDeadLineTime = 20f;
 	bool m_tipTxtSwitch = true;
 	int m_guideTipTxtIndex = 1;
 
@@ -616,7 +616,7 @@ public class UICtrlGuide : UICtrlBase
 		// These timings come from server data and replace the field defaults every time the bubble
 		// guide opens.
 		m_bubbleTipTime = User.Instance.BubbleGuideInfoData.tip_show_delay;
-		m_bubbleDeadLineTiem = User.Instance.BubbleGuideInfoData.show_during;
+		m_bubbleDeadLineTime = User.Instance.BubbleGuideInfoData.show_during;
 		m_tipTxtSwitch = User.Instance.BubbleGuideInfoData.tip_text_switch;
 		m_guideTipTxtIndex = User.Instance.BubbleGuideInfoData.guide_tip_text_type;
 
@@ -737,7 +737,7 @@ public class UICtrlGuide : UICtrlBase
 				// deadline minus the tip delay. With the defaults of 20 and 15 the tip shows for 5
 				// s. Server values where the deadline is not above the delay close it on the next
 				// frame.
-				if (m_bubbleTimer >= m_bubbleDeadLineTiem - m_bubbleTipTime)
+				if (m_bubbleTimer >= m_bubbleDeadLineTime - m_bubbleTipTime)
 				{
 					ChangeBubbleState(enBubbleGuideState.Closing);
 				}

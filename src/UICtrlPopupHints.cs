@@ -52,38 +52,38 @@ public class UICtrlPopupHints : UICtrlBase
     public void ShowHint(int desCount, bool isPlaySound)
     {
         var data = User.Instance.GetClickFeedBackCountEventData;
-        bool isMuti = User.Instance.GetSoundConfigData.multi_sound_switch;
+        bool isMulti = User.Instance.GetSoundConfigData.multi_sound_switch;
         // Ranges are checked from the highest tier down, and taibang has no upper bound; a count
         // that falls in no range shows nothing and plays no sound.
         ENDestroyHints hint = ENDestroyHints.enNone;
         if (desCount >= data.taibang_start)
         {
             if (isPlaySound)
-                AudioManager.Instance.PlayCoreSound(isMuti ? ENSound.enGood : ENSound.enHint3);
+                AudioManager.Instance.PlayCoreSound(isMulti ? ENSound.enGood : ENSound.enHint3);
             hint = ENDestroyHints.enGood;
         }
         else if (desCount >= data.shuai_start && desCount <= data.shuai_end)
         {
             if (isPlaySound)
-                AudioManager.Instance.PlayCoreSound(isMuti ? ENSound.enHot : ENSound.enHint3);
+                AudioManager.Instance.PlayCoreSound(isMulti ? ENSound.enHot : ENSound.enHint3);
             hint = ENDestroyHints.enIncredible;
         }
         else if (desCount >= data.geili_start && desCount <= data.geili_end)
         {
             if (isPlaySound)
-                AudioManager.Instance.PlayCoreSound(isMuti ? ENSound.enGreat : ENSound.enHint3);
+                AudioManager.Instance.PlayCoreSound(isMulti ? ENSound.enGreat : ENSound.enHint3);
             hint = ENDestroyHints.enAwesome;
         }
         else if (desCount >= data.bucuo_start && desCount <= data.bucuo_end)
         {
             if (isPlaySound)
-                AudioManager.Instance.PlayCoreSound(isMuti ? ENSound.enPerfect : ENSound.enHint1);
+                AudioManager.Instance.PlayCoreSound(isMulti ? ENSound.enPerfect : ENSound.enHint1);
             hint = ENDestroyHints.enFabulous;
         }
         else if (desCount >= data.cool_start && desCount <= data.cool_end)
         {
             if (isPlaySound)
-                AudioManager.Instance.PlayCoreSound(isMuti ? ENSound.enCool : ENSound.enHint2);
+                AudioManager.Instance.PlayCoreSound(isMulti ? ENSound.enCool : ENSound.enHint2);
             hint = ENDestroyHints.enGreat;
         }
         if (hint != ENDestroyHints.enNone)

@@ -445,7 +445,7 @@ public class User
         }
         // LevelManager is called directly rather than through an event, so it must already exist
         // when this message arrives.
-        LevelManager.Instance.OnCheckCreateRedBacket(_isNeedGuide);
+        LevelManager.Instance.OnCheckCreateRedPacket(_isNeedGuide);
     }
     //显示金币道具
     private ShowCoinPropData m_ShowCoinPropData;

@@ -90,7 +90,7 @@ public class HostTests
         {
             ("OnShowCashRedPacketEnterEvent", "{}", GlobalEventsName.Events_Receive_CashRedPacket),
             ("OnShowOrRefreshNewUserWelfareEvent", "{}", GlobalEventsName.Events_Receive_NewUserWelfare),
-            ("OnHideBonusDogEnterEvent", "", GlobalEventsName.Events_Recerve_OnHideBonusDogsEntrance),
+            ("OnHideBonusDogEnterEvent", "", GlobalEventsName.Events_Receive_OnHideBonusDogsEntrance),
             ("OnShowUpgradeRedPacketAnimEvent", "{\"red_packet_count\": 2}", GlobalEventsName.Events_Receive_OnReceiveUpgradeRedPacket),
             ("OnCoinCardCountChangeEvent", "{\"coin_card_count\": 2}", GlobalEventsName.Events_Receive_OnCoinCardCountChangeEvent),
             ("OnShowFloatTreasureBoxEvent", "", GlobalEventsName.Events_Receive_ShowFloatTreasureBox),
