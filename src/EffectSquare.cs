@@ -202,14 +202,14 @@ public class EffectSquare : EffectBase
     }
 
     /// <summary>
-    /// rockId is the target tile's Guid. On the last arrival the callback in OnAllArrived runs
+    /// guid is the target tile's Guid. On the last arrival the callback in OnAllArrived runs
     /// before that arrival's Events_OnSquareBang notification.
     /// </summary>
-    public virtual void OnArrivedTargetTiled(int rockId)
+    public virtual void OnArrivedTargetTiled(int guid)
     {
         for (int i = 0; i < m_FlyBlocker.Count; ++i)
         {
-            if (m_FlyBlocker[i].SelfTiled.Guid == rockId)
+            if (m_FlyBlocker[i].SelfTiled.Guid == guid)
             {
                 --m_Count;
                 m_FlyBlocker[i].Destroy();
@@ -222,7 +222,7 @@ public class EffectSquare : EffectBase
             OnAllArrived();
         }
 
-        EventDispatcher.Notify<int>(GlobalEventsName.Events_OnSquareBang, rockId);
+        EventDispatcher.Notify<int>(GlobalEventsName.Events_OnSquareBang, guid);
         AudioManager.Instance.PlayDestroySound(ENSound.enSquareBang);
 
     }

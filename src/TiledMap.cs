@@ -84,8 +84,7 @@ public class TiledMap
         {
             for (int col = 0; col < COLS; col++)
             {
-                // This equals row * COLS only because ROWS == COLS.
-                int guid = row * ROWS + col;
+                int guid = row * COLS + col;
                 // 初始化地图单位数据
                 if (m_TiledArray[guid] == null)
                 {
@@ -116,7 +115,7 @@ public class TiledMap
             return null;
         }
         // 行列查找
-        return m_TiledArray[row * ROWS + col];
+        return m_TiledArray[row * COLS + col];
     }
     // 按照guid获取刚开始生成的元素
     public Tiled GetTiled(int guid)
@@ -222,24 +221,24 @@ public class TiledMap
             }
         }
         // 选出个数最少的元素颜色，用以确定炸弹的指向的元素类型
-        int maxNum = 100;
-        int maxID = 0;
+        int minNum = 100;
+        int minID = 0;
         foreach (KeyValuePair<int, int> kv in m_ColorCounts)
         {
-            if (kv.Value < maxNum)
+            if (kv.Value < minNum)
             {
-                maxNum = kv.Value;
-                maxID = kv.Key;
+                minNum = kv.Value;
+                minID = kv.Key;
             }
         }
         // 收集该元素类型
-        if (maxID > 0)
+        if (minID > 0)
         {
             for (int i = 0; i < m_TiledArray.Length; i++)
             {
                 Tiled tiled = m_TiledArray[i];
                 // Pieces carrying an attachment are left out of the result.
-                if (tiled != null && tiled.Blocker != null && tiled.Blocker.ID == maxID && tiled.Blocker.AttachmentType == ENCollectType.enNone)
+                if (tiled != null && tiled.Blocker != null && tiled.Blocker.ID == minID && tiled.Blocker.AttachmentType == ENCollectType.enNone)
                 {
                     blockers.Add(tiled.Blocker);
                 }

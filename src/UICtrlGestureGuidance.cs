@@ -73,18 +73,18 @@ public class UICtrlGestureGuidance : UICtrlBase {
     /// list only grows when every hand is showing.
     /// </summary>
     public void ShowHand(Vector3 pos, ShowGestureGuidanceEventData data) {
-        bool flag = false;
+        bool hasFreeSlot = false;
         int index = 0;
         // Only the first free slot is taken; its old Type is overwritten, so a type maps to at
         // most one live slot only if callers hide before re-showing.
         for (int i = 0; i < m_hands.Count; i++) {
             if (m_hands[i].Switch == false) {
-                flag = true;
+                hasFreeSlot = true;
                 index = i;
                 break;
             }
         }
-        if (flag) {
+        if (hasFreeSlot) {
             m_hands[index].Type = data.type;
             m_hands[index].Reset(data.duration);
             // Reparent to Root before SetPos so a hand last attached to a UI element is placed
@@ -110,16 +110,16 @@ public class UICtrlGestureGuidance : UICtrlBase {
     }
 
     public void ShowHand(RectTransform father, ShowGestureGuidanceEventData data) {
-        bool flag = false;
+        bool hasFreeSlot = false;
         int index = 0;
         for (int i = 0; i < m_hands.Count; i++) {
             if (m_hands[i].Switch == false) {
-                flag = true;
+                hasFreeSlot = true;
                 index = i;
                 break;
             }
         }
-        if (flag) {
+        if (hasFreeSlot) {
             m_hands[index].Type = data.type;
             m_hands[index].Reset(data.duration);
             // Attaching to the target element makes the hand follow it, so no position is set

@@ -27,11 +27,11 @@ public class Utils
         int end = high + 1;
         // The first element is the pivot; once the scans cross it is swapped into its final slot
         // at end.
-        int player = list[low];
+        int pivot = list[low];
         while (true)
         {
-            while (list[++start] < player) if (start == high) break;
-            while (list[--end] > player) if (end == low) break;
+            while (list[++start] < pivot) if (start == high) break;
+            while (list[--end] > pivot) if (end == low) break;
             if (start < end)
             {
                 int temp = list[start];
