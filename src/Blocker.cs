@@ -71,22 +71,22 @@ public class Blocker
     public bool IsEffectBlocker()
     {
         // Ids 101 to 103 are the bomb pieces. Each one is matched by a single-id check below.
-        return m_Id == 101 || m_Id == 102 || m_Id == 103;
+        return m_Id == (int)ENBlockerId.enEffectArea || m_Id == (int)ENBlockerId.enEffectSameColor || m_Id == (int)ENBlockerId.enEffectSquare;
     }
     // 是否是效果轰炸类型
     public bool IsAreaBlocker()
     {
-        return m_Id == 101;
+        return m_Id == (int)ENBlockerId.enEffectArea;
     }
     // 是否是相邻轰炸类型
     public bool IsSameColorBlocker()
     {
-        return m_Id == 102;
+        return m_Id == (int)ENBlockerId.enEffectSameColor;
     }
     // 是否是方框轰炸类型
     public bool IsSquareBlocker()
     {
-        return m_Id == 103;
+        return m_Id == (int)ENBlockerId.enEffectSquare;
     }
 
     /// <summary>
@@ -212,7 +212,7 @@ public class Blocker
         if (IsBaseBlocker())
         {
             // 如果是基础元素刷新消除个数是正常元素规则
-            score = 5 * LevelManager.Instance.DestroyBaseTileds.Count;
+            score = LevelManager.DES_BASE_SCORE * LevelManager.Instance.DestroyBaseTileds.Count;
         }
         else
         {

@@ -73,7 +73,7 @@ public class BlockerManager
                 LevelManager.Instance.CurEffectCount++;
                 // Assumes CurComposeCounts already holds keys 101, 102 and 103; the increment
                 // throws if a key is missing.
-                LevelManager.Instance.CurComposeCounts[101]++;
+                LevelManager.Instance.CurComposeCounts[(int)ENBlockerId.enEffectArea]++;
                 blocker = PopBlocker(ENBlockerType.enArea);
                 if (blocker == null)
                 {
@@ -84,7 +84,7 @@ public class BlockerManager
             case ENBlockerId.enEffectSameColor:
                 LevelManager.Instance.CurEffectCount++;
                 LevelManager.Instance.CurSameColorCount++;
-                LevelManager.Instance.CurComposeCounts[102]++;
+                LevelManager.Instance.CurComposeCounts[(int)ENBlockerId.enEffectSameColor]++;
                 blocker = PopBlocker(ENBlockerType.enSameColor);
                 if (blocker == null)
                 {
@@ -94,7 +94,7 @@ public class BlockerManager
             //方块特效
             case ENBlockerId.enEffectSquare:
                 LevelManager.Instance.CurEffectCount++;
-                LevelManager.Instance.CurComposeCounts[103]++;
+                LevelManager.Instance.CurComposeCounts[(int)ENBlockerId.enEffectSquare]++;
                 blocker = PopBlocker(ENBlockerType.enSquare);
                 if (blocker == null)
                 {

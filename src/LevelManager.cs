@@ -411,9 +411,9 @@ public class LevelManager
         ResetRandom();
 
         m_isFlyEffectNew = AndroidManager.GetGoldToScoreSwitch();
-		CurComposeCounts.Add(101, 0);
-        CurComposeCounts.Add(102, 0);
-        CurComposeCounts.Add(103, 0);
+		CurComposeCounts.Add((int)ENBlockerId.enEffectArea, 0);
+        CurComposeCounts.Add((int)ENBlockerId.enEffectSameColor, 0);
+        CurComposeCounts.Add((int)ENBlockerId.enEffectSquare, 0);
     }
 
 	#region help function
@@ -432,9 +432,9 @@ public class LevelManager
         m_CurSameColorCount = 0;
 
         m_BomberFly.Clear();
-        CurComposeCounts[101] = 0;
-        CurComposeCounts[102] = 0;
-        CurComposeCounts[103] = 0;
+        CurComposeCounts[(int)ENBlockerId.enEffectArea] = 0;
+        CurComposeCounts[(int)ENBlockerId.enEffectSameColor] = 0;
+        CurComposeCounts[(int)ENBlockerId.enEffectSquare] = 0;
 
         m_starScoreList.Clear();
         if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)

@@ -252,8 +252,8 @@ public class TiledMapTouchHelper
         var _mousePos = CameraManager.Instance.Camera2D.ScreenToWorldPoint(pos);
         _mousePos.x -= LevelManager.Instance.Map.Position.x;
         _mousePos.y -= LevelManager.Instance.Map.Position.y;
-        row = Mathf.RoundToInt(Mathf.Abs(_mousePos.y / 1.04f));//up to down
-        col = Mathf.RoundToInt(Mathf.Abs(_mousePos.x / 1.04f));//left to right
+        row = Mathf.RoundToInt(Mathf.Abs(_mousePos.y / Tiled.HEIGHT));//up to down
+        col = Mathf.RoundToInt(Mathf.Abs(_mousePos.x / Tiled.WIDTH));//left to right
     }
 
     //尝试关闭引导

@@ -156,16 +156,16 @@ public class TimeUtils {
     //得到剩余距离
     //格式显示：[h]00:00:00
     public static string GetCountDownStrAs_HMS(double totalSeconds) {
-        int h = Mathf.FloorToInt((float)(totalSeconds / 3600));
-        int m = Mathf.FloorToInt((float)(totalSeconds - h * 3600) / 60);
-        int s = Mathf.FloorToInt((float)(totalSeconds - h * 3600 - m * 60));
+        int h = Mathf.FloorToInt((float)(totalSeconds / Hour2Second));
+        int m = Mathf.FloorToInt((float)(totalSeconds - h * Hour2Second) / Minute2Second);
+        int s = Mathf.FloorToInt((float)(totalSeconds - h * Hour2Second - m * Minute2Second));
 
         return GetTimeStr(h, m, s);
     }
 
     //显示方式：[mm]:[ss]
     public static string GetCountDownStrAs_MS(double totalSeconds) {
-        int m = Mathf.FloorToInt((float)totalSeconds / 60f);
+        int m = Mathf.FloorToInt((float)totalSeconds / Minute2Second);
         int s = Mathf.FloorToInt((float)totalSeconds - m * Minute2Second);
 
         return GetTimeStr(0, m, s);
@@ -181,7 +181,7 @@ public class TimeUtils {
         }
 
         //得到剩余的小时/分钟/秒
-        m_hour = Mathf.FloorToInt((float)totalSeconds / 3600);
+        m_hour = Mathf.FloorToInt((float)totalSeconds / Hour2Second);
         m_minutes = Mathf.FloorToInt((float)(totalSeconds - m_hour * Hour2Second) / Minute2Second);
         m_seconds = Mathf.FloorToInt((float)(totalSeconds - m_hour * Hour2Second - m_minutes * Minute2Second));
 
