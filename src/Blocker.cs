@@ -30,7 +30,7 @@ public class Blocker
     /// Indexed by m_Id - 1, so ids 1 to 4 get their own match sound, and any id past the end of
     /// this array falls back to enDestroy.
     /// </summary>
-    private readonly int[] m_MatchAudios = { (int)ENSound.enSelectFirst, (int)ENSound.enSelectSecond, (int)ENSound.enSelectThird, (int)ENSound.enSelectMax };
+    private readonly ENSound[] m_MatchAudios = { ENSound.enSelectFirst, ENSound.enSelectSecond, ENSound.enSelectThird, ENSound.enSelectMax };
     /// <summary>
     /// Cached so the coroutines don't allocate a new yield instruction on every call.
     /// </summary>
@@ -274,7 +274,7 @@ public class Blocker
                 int destroyIndex = m_Id - 1;
                 if (destroyIndex < m_MatchAudios.Length)
                 {
-                    AudioManager.Instance.PlayDestroySound((ENSound)m_MatchAudios[destroyIndex]);
+                    AudioManager.Instance.PlayDestroySound(m_MatchAudios[destroyIndex]);
                 }
                 else
                 {

@@ -24,7 +24,6 @@ public class CameraAdapter : MonoBehaviour
 
     void Start()
     {
-        float height = Screen.height;
         float orthographicSize = MapCamera.orthographicSize;
         float backOrthographicSize = orthographicSize;
         float screenScale = Screen.width * 1f / Screen.height;

@@ -657,8 +657,7 @@ public class LevelManager
     /// <returns></returns>
     public int RandomRange(int min, int max)
     {
-        int i = m_Random.Next(min, max);
-        return i;
+        return m_Random.Next(min, max);
     }
 
 	#endregion

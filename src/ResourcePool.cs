@@ -139,7 +139,7 @@ public class ResourcePool
     /// </summary>
     public void Push(string name, GameObject obj, float delay = 0f)
     {
-        List<GameObject> res; ;
+        List<GameObject> res;
         if (!m_Pool.TryGetValue(name, out res))
         {
             res = new List<GameObject>();

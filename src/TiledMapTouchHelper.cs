@@ -85,9 +85,7 @@ public class TiledMapTouchHelper
             // Input.mousePosition, which Unity fills from that touch.
             if (Input.touchCount > 0)
             {
-                Touch t = Input.GetTouch(0);
-                TouchPhase tp = t.phase;
-                if (tp == TouchPhase.Began)
+                if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
                     CheckClickedTiled();
                     // Any tap restarts the idle timer, even one CheckClickedTiled ignores.

@@ -23,7 +23,6 @@ public class TimeUtils {
     private static int m_hour;
     private static int m_minutes;
     private static int m_seconds;
-    private static double m_totalSeconds;
     private static StringBuilder m_stringBuilder = new StringBuilder();
 
     static TimeUtils() {

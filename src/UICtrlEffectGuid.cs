@@ -35,7 +35,7 @@ public class UICtrlEffectGuid : UICtrlBase
     public override void ShowUI(object[] args)
     {
         base.ShowUI(args);
-        OnShowEffectGuide(((ENBlockerType)args[0]));
+        OnShowEffectGuide((ENBlockerType)args[0]);
     }
 
     protected override void AddEvents()
