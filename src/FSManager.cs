@@ -246,7 +246,7 @@ public class FSManager
         return m_FinishStateType == FSStateType.none;
     }
 
-    #region abount state pool  | 状态缓冲池管理
+    #region about state pool  | 状态缓冲池管理
     FSBase CreateState(FSStateType estateType)
     {
         int type = (int)estateType;

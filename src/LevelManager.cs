@@ -1420,8 +1420,8 @@ public class LevelManager
             AndroidManager.RedPacketCreateResult(4);
             return;
         }
-        int rdownum = RandomRange(0, m_AllBlockers.Count);
-        m_RedPacketBlocker = m_AllBlockers[rdownum];
+        int randomIndex = RandomRange(0, m_AllBlockers.Count);
+        m_RedPacketBlocker = m_AllBlockers[randomIndex];
         m_RedPacketBlocker.CreateAttachment(ENCollectType.enRedPacket);
         AndroidManager.RedPacketCreateResult(1);
         if (needGuide)
@@ -1470,8 +1470,8 @@ public class LevelManager
             //无可分配方块
             return;
         }
-        int rdownum = RandomRange(0, m_AllBlockers.Count);
-        m_CoinBlocker = m_AllBlockers[rdownum];
+        int randomIndex = RandomRange(0, m_AllBlockers.Count);
+        m_CoinBlocker = m_AllBlockers[randomIndex];
         m_CoinBlocker.CreateAttachment(ENCollectType.enCoin);
     }
 
@@ -1509,8 +1509,8 @@ public class LevelManager
             //无可分配方块
             return;
         }
-        int rdownum = RandomRange(0, m_AllBlockers.Count);
-        m_DailyChestBlocker = m_AllBlockers[rdownum];
+        int randomIndex = RandomRange(0, m_AllBlockers.Count);
+        m_DailyChestBlocker = m_AllBlockers[randomIndex];
         m_DailyChestBlocker.CreateAttachment(ENCollectType.enDailyChest);
     }
 

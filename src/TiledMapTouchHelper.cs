@@ -39,7 +39,7 @@ public class TiledMapTouchHelper
     public void Init()
     {
         m_ItemLayer = LayerMask.NameToLayer("Block");
-        m_LayerMask = 1 << m_ItemLayer;//only need sprite layer do mouse raycase
+        m_LayerMask = 1 << m_ItemLayer;//only need sprite layer do mouse raycast
     }
 
     public void OnUpdate()
