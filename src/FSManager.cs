@@ -22,7 +22,7 @@ public class FSManager
     /// 状态实例
     /// </summary>
     Dictionary<int, List<FSBase>> m_StatePools = new Dictionary<int, List<FSBase>>();
-    FSStateType m_FinishStateType;
+    FSStateType m_NextStateType;
     FSBase m_CurState;
 
     /// <summary>
@@ -40,7 +40,7 @@ public class FSManager
     /// </summary>
     public void Init()
     {
-        m_FinishStateType = FSStateType.none;
+        m_NextStateType = FSStateType.none;
     }
 
     /// <summary>
@@ -48,10 +48,9 @@ public class FSManager
     /// </summary>
     public void Start(FSStateType stateType)
     {
-        // m_FinishStateType holds the next state to run, not the current one.
-        m_FinishStateType = stateType;
+        m_NextStateType = stateType;
         //开始切换
-        SwitchFinishState();
+        SwitchNextState();
     }
 
     #region Switch | 状态转移函数
@@ -59,9 +58,9 @@ public class FSManager
     /// Each On*State handler sets the successor before calling Start, so a state that finishes at
     /// once and calls CheckNextState already finds the right next state.
     /// </summary>
-    void SwitchFinishState()
+    void SwitchNextState()
     {
-        switch (m_FinishStateType)
+        switch (m_NextStateType)
         {
             case FSStateType.FSDestroyBlockers:
                 OnDestroyBlockerState(); break;
@@ -84,11 +83,11 @@ public class FSManager
     /// </summary>
     void OnDestroyBlockerState()
     {
-        m_CurState = CreateState(m_FinishStateType);
+        m_CurState = CreateState(m_NextStateType);
 
         // Turn sequence: destroy, then fall, then optionally bomber (which falls again), then end
         // check, and finally game end or finish.
-        m_FinishStateType = FSStateType.FSFalling;
+        m_NextStateType = FSStateType.FSFalling;
         m_CurState.Start();
     }
     /// <summary>
@@ -125,14 +124,14 @@ public class FSManager
     /// </summary>
     void OnFallingState()
     {
-        m_CurState = CreateState(m_FinishStateType);
+        m_CurState = CreateState(m_NextStateType);
         // The check runs only when the switch is on; CheckBomber also records the threshold it
         // used, so changing the order of these conditions would change that record.
         if (User.Instance.EffectOptimizeInfoData.props_same_color_clear_switch == true && CheckBomber())
         {
-            m_FinishStateType = FSStateType.FSBomber;
+            m_NextStateType = FSStateType.FSBomber;
         }else {
-            m_FinishStateType = FSStateType.FSCheckEnd;
+            m_NextStateType = FSStateType.FSCheckEnd;
         }
         m_CurState.Start();
     }
@@ -142,10 +141,10 @@ public class FSManager
     /// </summary>
     void OnBomberState()
     {
-        m_CurState = CreateState(m_FinishStateType);
+        m_CurState = CreateState(m_NextStateType);
 
         //爆炸完成状态
-        m_FinishStateType = FSStateType.FSFalling;
+        m_NextStateType = FSStateType.FSFalling;
         m_CurState.Start();
     }
 
@@ -162,16 +161,16 @@ public class FSManager
             case ENGameEndCondition.enOnlyEffect:
                 if (LevelManager.Instance.Map.CheckOnlyEffect())
                 {
-                    m_FinishStateType = FSStateType.FSGameEnd;
-                    SwitchFinishState();
+                    m_NextStateType = FSStateType.FSGameEnd;
+                    SwitchNextState();
                     return;
                 }
                 break;
             case ENGameEndCondition.enOnlyEffectAndBlocker:
                 if (LevelManager.Instance.Map.CheckBlockerNoSame())
                 {
-                    m_FinishStateType = FSStateType.FSGameEnd;
-                    SwitchFinishState();
+                    m_NextStateType = FSStateType.FSGameEnd;
+                    SwitchNextState();
                     return;
                 } else {
                     Finish();
@@ -181,8 +180,8 @@ public class FSManager
         //1.判断游戏是够结束
         if (LevelManager.Instance.Map.CheckEnd() == -1)
         {
-            m_FinishStateType = FSStateType.FSGameEnd;
-            SwitchFinishState();
+            m_NextStateType = FSStateType.FSGameEnd;
+            SwitchNextState();
             return;
         }
 
@@ -195,10 +194,10 @@ public class FSManager
     /// </summary>
     void OnGameEndState()
     {
-        m_CurState = CreateState(m_FinishStateType);
+        m_CurState = CreateState(m_NextStateType);
 
         //结束
-        m_FinishStateType = FSStateType.FSFinish;
+        m_NextStateType = FSStateType.FSFinish;
         m_CurState.Start();
     }
     #endregion
@@ -213,9 +212,9 @@ public class FSManager
         Recycle(m_CurState);
         m_CurState = null;
         //检查下一个状态
-        if (m_FinishStateType != FSStateType.none && m_FinishStateType != FSStateType.FSFinish)
+        if (m_NextStateType != FSStateType.none && m_NextStateType != FSStateType.FSFinish)
         {
-            SwitchFinishState();
+            SwitchNextState();
         }
     }
 
@@ -227,7 +226,7 @@ public class FSManager
         // Clearing the pending type makes IsFinish true, and CheckNextState will not advance
         // again.
         m_CurState = null;
-        m_FinishStateType = FSStateType.none;
+        m_NextStateType = FSStateType.none;
 
         //检查是否存在合成状态的方块
         if (LevelManager.Instance.CurComposeEffect != null)
@@ -243,7 +242,7 @@ public class FSManager
     /// <returns></returns>
     public bool IsFinish()
     {
-        return m_FinishStateType == FSStateType.none;
+        return m_NextStateType == FSStateType.none;
     }
 
     #region about state pool  | 状态缓冲池管理
